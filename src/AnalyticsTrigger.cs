@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameEventSystem.Events;
-using GameEventSystem;
 using GameAnalyticsSDK;
 
 public class AnalyticsTrigger : MonoBehaviour {

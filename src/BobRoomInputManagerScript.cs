@@ -9,8 +9,6 @@ using UnityEngine.SceneManagement;
 using Newtonsoft.Json.Linq;
 using ObviVo.Unity;
 using GameAnalyticsSDK;
-using NPush.Unity;
-using ObviVo.Plugins.Notifications.Unity;
 
 
 public class BobRoomInputManagerScript : MonoBehaviour

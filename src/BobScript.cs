@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Spine.Unity;
+using Spine.Unity.Examples;
 using GameAnalyticsSDK;
 using UnityEngine.Analytics;
 using DG.Tweening;

@@ -1,5 +1,3 @@
-using GameEventSystem;
-using GameEventSystem.Events;
 using UnityEngine;
 
 /// <summary>

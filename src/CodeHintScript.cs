@@ -53,7 +53,7 @@ public class CodeHintScript : MonoBehaviour
 
     private void OnAdAvailable(EnumAdType adType)
     {
-        if (adType.Equals(EnumAdType.REWARDED_VIDEO))
+        if (adType.Equals(EnumAdType.RewardVideo))
         {
             if (!bob.noteHintActive)
             {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GameEventSystem;
-using GameEventSystem.Events;
 using UnityEngine;
 
 /// <summary>

@@ -42,7 +42,7 @@ public class NoteHintScript : MonoBehaviour {
     {
         // A video that becomes ready later brings the offer back, unless the hint is already
         // shown.
-        if (adType == EnumAdType.rewardVideo && !bob.noteHintActive)
+        if (adType == EnumAdType.RewardVideo && !bob.noteHintActive)
         {
             adWindow.SetActive(true);
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ObviVo.Unity.Base.Implementations;
 using ObviVo.Unity.Base.SDK;
-using ObviVo.Unity.Collections;
 using ObviVo;
 
 namespace ObviVo.Unity.Helpers.GameData

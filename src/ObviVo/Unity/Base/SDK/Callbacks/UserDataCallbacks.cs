@@ -1,12 +1,6 @@
 using System;
 using ObviVo.Unity.Base.SDK.Model;
-using ObviVo.Unity.Base.SDK.Model.EventArguments;
-using ObviVo.Unity.Helpers.ClanData;
-using ObviVo.Unity.Helpers.FriendData;
-using ObviVo.Unity.Helpers.Leaderboard;
 using ObviVo.Unity.Helpers.Logging;
-using ObviVo.Unity.Helpers.Network.ClanResults;
-using ObviVo.Unity.Helpers.Network.FriendsResults;
 using ObviVo.Unity.Helpers.PlayerData;
 using ObviVo.Unity.Json;
 
