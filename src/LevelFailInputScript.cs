@@ -36,7 +36,7 @@ public class LevelFailInputScript : MonoBehaviour
 		this.LoadingText = GameObject.Find("LoadingText").GetComponent<Text>();
 		this.LoadingBackground = GameObject.Find("LoadingBackground").GetComponent<Image>();
 		// A full stash (ratio 1) reports progress 0.5.
-		float num = GlobalGameSettings.SharedInstance.current_hidden_stash / GlobalGameSettings.SharedInstance.hidden_stash * 0.5f;
+		float num = (float)GlobalGameSettings.SharedInstance.current_hidden_stash / GlobalGameSettings.SharedInstance.hidden_stash * 0.5f;
 		this.recomended_gadget1 = GameObject.Find("recomendedGadgets_1").GetComponent<SpriteRenderer>();
 		this.recomended_gadget2 = GameObject.Find("recomendedGadgets_2").GetComponent<SpriteRenderer>();
 		this.recomended_gadget3 = GameObject.Find("recomendedGadgets_3").GetComponent<SpriteRenderer>();

@@ -31,6 +31,7 @@ namespace UnityEngine
         public static readonly List<string> ExternalCalls = new List<string>();
         public static readonly List<string> Log = new List<string>();
         public static readonly List<string> GuiLabels = new List<string>();
+        public static readonly List<Rect> GuiLabelRects = new List<Rect>();
         public static string AppVersion = "1.0";
         public static int ScreenWidth = 1024;
         public static int ScreenHeight = 768;
@@ -58,6 +59,7 @@ namespace UnityEngine
             ExternalCalls.Clear();
             Log.Clear();
             GuiLabels.Clear();
+            GuiLabelRects.Clear();
             Resources.registered.Clear();
             Input.Clear();
             Time.timeScale = 1;
@@ -155,6 +157,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             float dt = FrameTime * Time.timeScale;
+            Time.time += dt;
             fixedAccumulator += dt;
             RunStarts();
             while (Time.timeScale > 0 && fixedAccumulator >= FixedStep - 1e-6f)
@@ -165,7 +168,6 @@ namespace UnityEngine
                 Physics2D.Simulate();
             }
             Time.deltaTime = dt;
-            Time.time += dt;
             RunStarts();
             foreach (MonoBehaviour b in Live()) if (b.started && Alive(b)) Send(b, "Update");
             RunCoroutines();
