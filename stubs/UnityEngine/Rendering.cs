@@ -139,7 +139,7 @@ namespace UnityEngine
         public GUIStyleState normal = new GUIStyleState();
     }
 
-    // Immediate-mode GUI: a label drawn in OnGUI is recorded for the frame.
+    // Immediate-mode GUI: a label drawn in OnGUI is recorded for the frame, with its rectangle.
     public static class GUI
     {
         public static GUISkin skin;
@@ -148,6 +148,8 @@ namespace UnityEngine
         {
             if (EngineHost.GuiLabels.Count > 100) EngineHost.GuiLabels.RemoveAt(0);
             EngineHost.GuiLabels.Add(text);
+            if (EngineHost.GuiLabelRects.Count > 100) EngineHost.GuiLabelRects.RemoveAt(0);
+            EngineHost.GuiLabelRects.Add(position);
         }
 
         public static void Label(Rect position, string text) { Label(position, text, null); }
