@@ -40,6 +40,7 @@ public class MapInputManagerScript : MonoBehaviour {
         LoadingBackground = GameObject.Find("LoadingBackground").GetComponent<Image>();
         MoneyRewardPlate = GameObject.Find("MoneyRewardPlate").GetComponent<Transform>();
         RewardedMoneyText = GameObject.Find("RewardedMoneyText").GetComponent<Text>();
+        clearProgressConfirm = GameObject.Find("confirmProgressDialog").GetComponent<Transform>();
 
         // Paired with the removal in OnDestroy, so a finished video is not delivered to a
         // destroyed map.
@@ -120,7 +121,7 @@ public class MapInputManagerScript : MonoBehaviour {
                 GlobalGameSettings.SharedInstance.currentLevelNumber = 0;
                 LoadingText.text = "Please wait...";
                 LoadingBackground.color = Color.black;
-                Application.LoadLevelAsync("LevelMap");
+                Application.LoadLevelAsync(Application.loadedLevelName);
             }
 
             if (hit.collider.name == "progressCloseButton") {

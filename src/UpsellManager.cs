@@ -53,7 +53,8 @@ public class UpsellManager : MonoBehaviour
         //Connect to the event listener
         ObviVo.Unity.Evvanor.Instance.AdvertisementCallbacks.OnAdFinished += RewardedVideoAdEvent;
         //Request a rewardvideo
-        Evvanor.Instance.RequestRewardVideo("Rewarded_Video_Coins");
+        Evvanor.Instance.RequestRewardVideo("Unlock_Season_russia");
+        Evvanor.Instance.RequestRewardVideo("Unlock_Season_japan");
 
         //Ad Available callback
         ObviVo.Unity.Evvanor.Instance.AdvertisementCallbacks.OnAdAvailable += OnAdAvailable;
