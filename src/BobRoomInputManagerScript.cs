@@ -513,6 +513,7 @@ public class BobRoomInputManagerScript : MonoBehaviour
 					GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Money", GlobalGameSettings.SharedInstance.dailyMoneyBonus, "TrophyBonus", "bonus");
 					MoneyCounter.showScore(GlobalGameSettings.SharedInstance.totalMoney);
 					GlobalGameSettings.SharedInstance.dailyMoneyBonus = 0;
+					GlobalGameSettings.SharedInstance.saveBobsRoomProgress();
 					GameObject.Find("StorageMoneyCounter").GetComponent<UniversalCounterScript>().showScore(0);
 					GameObject.Find("takeMoneyButton").GetComponent<ButtonScript>().playClick();
 

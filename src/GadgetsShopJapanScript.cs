@@ -364,6 +364,7 @@ public class GadgetsShopJapanScript : MonoBehaviour {
 				}
 			}
 		}
+		refreshGadgetsSlots ();
     }
 
 	void Update()

@@ -341,6 +341,7 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 
 
 
+		refreshGadgetsSlots ();
 	}
 
 	// Update is called once per frame
