@@ -90,7 +90,7 @@ public class ScreensInput : MonoBehaviour
                 // Integer division runs before rounding, so the bonus equals one stash's share of
                 // the level loot; e.g. loot 1000 over 4 stashes gives 250, and the extra stash
                 // raises the count to 5.
-                additionMoneyCozMap = Mathf.RoundToInt(GlobalGameSettings.SharedInstance.levelsLoot_france[GlobalGameSettings.SharedInstance.currentLevelNumber - 1] / hiddenWithMoney);
+                additionMoneyCozMap = Mathf.RoundToInt((GlobalGameSettings.SharedInstance.currentLevelNumber > 0 ? GlobalGameSettings.SharedInstance.levelsLoot_france[GlobalGameSettings.SharedInstance.currentLevelNumber - 1] : GlobalGameSettings.SharedInstance.trainingLevelLoot) / hiddenWithMoney);
                 hiddenWithMoney++;
             }
 
