@@ -620,6 +620,8 @@ public class AmbalScript : MonoBehaviour
 				enemyAnim.AnimationName = "anim_idle";
 			}
 			enemyAnim.loop = true;
+			// A guard that got over a knock-out is tagged as an enemy again.
+			tag = prevTag;
 			
 			newWarningBack.sortingLayerName = "Default";
 			newWarningBack.sortingOrder = -10;

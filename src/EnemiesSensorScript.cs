@@ -49,6 +49,11 @@ public class EnemiesSensorScript : MonoBehaviour
 			bob_shocker = true;
 			getNearestEnemyName();
 		}
+		// One pick per shot: the latch opens again once the hero's shot is over.
+		if(bob.currentAction != "shocker2")
+		{
+			bob_shocker = false;
+		}
 	}
 
 	void OnTriggerEnter2D(Collider2D coll)

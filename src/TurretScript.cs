@@ -288,10 +288,10 @@ public class TurretScript : MonoBehaviour
 		currentAction = "warning";
 		yellowTimer = animationTimer;
 		warningMaskSpeed = backToYellowSpeed;
-		// Overwrites the line above. The time to refill is the remaining distance to 0.75 divided
-		// by speed per frame, in frames times deltaTime. The countdown itself still runs on
-		// animationTimer.
-		yellowTimer = (Time.deltaTime * Mathf.Abs(0.75f - warningMask.localPosition.y)) / warningMaskSpeed;
+		// Overwrites the line above. The time to refill is the remaining distance to the bar top
+		// 0.95 divided by speed per frame, in frames times deltaTime; the countdown restarts from it.
+		yellowTimer = (Time.deltaTime * Mathf.Abs(0.95f - warningMask.localPosition.y)) / warningMaskSpeed;
+		animationTimer = yellowTimer;
 		GetComponent<AudioSource>().PlayOneShot(warningSound);
 	}
 
