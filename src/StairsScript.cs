@@ -17,8 +17,8 @@ public class StairsScript : MonoBehaviour
 	
 	void Update ()
     {
-		// A time scale above 1.1 clears the busy flag every frame.
-		if (Time.timeScale > 1.1f) isBusy = false;
+		// Rewind's time scale of 1.1 clears the busy flag every frame.
+		if (Time.timeScale > 1f) isBusy = false;
 	}
 
 	public void setBusy (bool bu)
