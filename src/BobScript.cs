@@ -277,6 +277,7 @@ public class BobScript : MonoBehaviour
             // with the same 1.25 s timer that goUp uses when Bob is already on the right side.
             if (currentAction == "go_dressing")
             {
+                animationTimer = 0.5f;
                 transform.position = new Vector2(transform.position.x + bobSpeed * Time.deltaTime, transform.position.y);
                 if (transform.position.x > objectNearBob.transform.position.x + 0.6f)
                 {
@@ -427,14 +428,15 @@ public class BobScript : MonoBehaviour
                             thisEvent[i].GetComponent<EnemyScript>().resurrectEnemy();
                         }
                         // The target was deactivated when taken, so it is reactivated and
-                        // re-tagged. Its timer is restored, and the flying trophy spawned by
-                        // gotTarget is destroyed.
+                        // re-tagged. Its timer is restored, the flying trophy spawned by
+                        // gotTarget is destroyed, and the exit door stops being the exit.
                         if (thisEventTags[i] == "Targets")
                         {
                             thisEvent[i].SetActive(true);
                             thisEvent[i].tag = thisEventTags[i];
                             thisEvent[i].GetComponent<LevelTargetScript>().backTimer();
                             Destroy(GameObject.Find("FlyTrophy"));
+                            GameObject.Find("endDoor").tag = "Untagged";
                         }
                     }
                     // checkPointsVec[0] is the spot recorded in gotAlert, 0.15 units left of where
@@ -2916,7 +2918,7 @@ public class BobScript : MonoBehaviour
     public bool CheckBobAsSecurity()
     {
         bool ret = true;
-        if(bobShadow)
+        if(bobInShadow)
         {
             ret = false;
         }

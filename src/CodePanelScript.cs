@@ -74,7 +74,7 @@ public class CodePanelScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
             // Game over closes the panel through the normal timed teardown rather than destroying
-            // it straight away.
+            // it straight away, and leaves the captured hero frozen.
             if (GlobalGameSettings.SharedInstance.gameover)
             {
                 isShow = false;
@@ -399,11 +399,11 @@ public class CodePanelScript : MonoBehaviour {
             panelTimer -= Time.deltaTime;
             if (panelTimer <= 0.0f)
             {
-                if (codeRight)
+                if (codeRight && !GlobalGameSettings.SharedInstance.gameover)
                 {
                     GameObject.Find("BobHero").GetComponent<BobScript>().UnFreezeBob(true);
                 }
-                else
+                else if (!GlobalGameSettings.SharedInstance.gameover)
                 {
                     GameObject.Find("BobHero").GetComponent<BobScript>().UnFreezeBob(false);
                 }

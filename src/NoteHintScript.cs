@@ -61,7 +61,7 @@ public class NoteHintScript : MonoBehaviour {
     // Marks this reward as pending. The shared finish callback checks it, so other rewarded videos
     // do not grant this hint.
     GlobalGameSettings.SharedInstance.lastRewardedVideo = "Rewarded_ShowNoteHint";
-    Evvanor.Instance.PlayRewardVideo("Rewarded_ShowCodeHint", null);
+    Evvanor.Instance.PlayRewardVideo("Rewarded_ShowNoteHint", null);
 }
 
     private void RewardedVideoAdEvent(EvvanorAdFinishedResponse response)

@@ -345,9 +345,9 @@ public class WiresScript : MonoBehaviour {
 			wiresTimerText.showMSeconds(mlSec, 99);
 		}
 		
-		// Running out of time ends the puzzle the same way a wrong cut does: game over after 0.5
-		// s.
-		if (closeTimer <= 0)
+		// Running out of time ends the puzzle the same way a wrong cut does: game over, and the
+		// screen closes after 0.5 s.
+		if (closeTimer <= 0 && !isWireCut)
 		{
 			isWireCut = true;
 			startTimer = false;
