@@ -35,7 +35,6 @@ namespace UnityEngine
         public static string AppVersion = "1.0";
         public static int ScreenWidth = 1024;
         public static int ScreenHeight = 768;
-        public static bool inGui;
 
         public static event Action Resetting;
         public static event Action Ticked;
@@ -64,7 +63,6 @@ namespace UnityEngine
             Input.Clear();
             Time.timeScale = 1;
             Time.time = 0;
-            Time.frameCount = 0;
             Time.deltaTime = FrameTime;
             AudioListener.volume = 1;
             AudioListener.pause = false;
@@ -155,7 +153,6 @@ namespace UnityEngine
 
         static void Frame()
         {
-            Time.frameCount++;
             float dt = FrameTime * Time.timeScale;
             Time.time += dt;
             fixedAccumulator += dt;
@@ -173,15 +170,7 @@ namespace UnityEngine
             RunCoroutines();
             Ticked?.Invoke();
             foreach (MonoBehaviour b in Live()) if (b.started && Alive(b)) Send(b, "LateUpdate");
-            inGui = true;
-            try
-            {
-                foreach (MonoBehaviour b in Live()) if (b.started && Alive(b)) Send(b, "OnGUI");
-            }
-            finally
-            {
-                inGui = false;
-            }
+            foreach (MonoBehaviour b in Live()) if (b.started && Alive(b)) Send(b, "OnGUI");
             ApplyDestroys();
             ApplySceneLoad();
             Input.EndFrame();
@@ -482,9 +471,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; } = 1f / 60f;
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get { return EngineHost.FixedStep; } }
-        public static float unscaledDeltaTime { get { return EngineHost.FrameTime; } }
     }
 
     public static class Debug
@@ -533,18 +519,10 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0); }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Resources
@@ -585,18 +563,12 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return mousePositionValue; } }
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
-        public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
-        public static int touchCount { get { return 0; } }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(string name) { return down.Contains(Named(name)); }
-        public static bool GetKeyUp(string name) { return up.Contains(Named(name)); }
-        public static bool GetKey(string name) { return held.Contains(Named(name)); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 
         static KeyCode Named(string name)
         {
@@ -655,13 +627,10 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             request = client.GetStringAsync(url);
         }
 
-        public string url { get; private set; }
         public override bool keepWaiting { get { return !request.IsCompleted; } }
-        public bool isDone { get { return request.IsCompleted; } }
 
         public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
 
@@ -690,7 +659,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static AsyncOperation LoadSceneAsync(string sceneName) { return EngineHost.RequestScene(sceneName); }
-        public static void LoadScene(string sceneName) { EngineHost.RequestScene(sceneName); }
         public static void LoadScene(int sceneBuildIndex) { EngineHost.RequestScene(EngineHost.SceneIndex[sceneBuildIndex]); }
 
         public static Scene GetActiveScene()

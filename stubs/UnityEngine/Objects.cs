@@ -39,17 +39,13 @@ namespace UnityEngine
             EngineHost.pendingDestroy.Add(obj);
         }
 
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)EngineHost.Clone(original, position, rotation); }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -108,8 +104,6 @@ namespace UnityEngine
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
-
-        public bool CompareTag(string t) { return tagValue == t; }
 
         public void SetActive(bool value)
         {
@@ -175,19 +169,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.SceneObjects())
-            {
-                if (go.tag == tag && go.activeInHierarchy) return go;
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineHost.SceneObjects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
-        }
     }
 
     public class Component : Object
@@ -200,9 +181,7 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public bool CompareTag(string t) { return owner.tag == t; }
     }
 
     public class Behaviour : Component
@@ -245,19 +224,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.finished = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in EngineHost.coroutines)
-            {
-                if (c.owner == this) c.finished = true;
-            }
-        }
-
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -273,8 +239,6 @@ namespace UnityEngine
         public Vector3 localScale { get { return scale; } set { scale = value; } }
         public Quaternion localRotation { get { return rot; } set { rot = value; } }
         public Quaternion rotation { get { return parentValue == null ? rot : parentValue.rotation * rot; } set { rot = value; } }
-        public Vector3 localEulerAngles { get { return rot.eulerAngles; } set { rot = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public Vector3 lossyScale
         {
@@ -335,11 +299,6 @@ namespace UnityEngine
             rot = rot * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
 
-        public void Translate(float x, float y, float z)
-        {
-            position = position + new Vector3(x, y, z);
-        }
-
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -371,8 +330,6 @@ namespace UnityEngine
         internal bool done;
 
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public sealed class Coroutine : YieldInstruction

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public bool simulated = true;
         public bool isKinematic;
-        public float gravityScale = 1;
     }
 
     public class Collider2D : Behaviour
@@ -84,28 +83,11 @@ namespace UnityEngine
         }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        internal override Vector2 WorldHalfSize
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-                return new Vector2(r, r);
-            }
-        }
-    }
-
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit2D
@@ -113,7 +95,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -152,11 +133,6 @@ namespace UnityEngine
                 }
             }
             return best;
-        }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
-        {
-            return Raycast(origin, direction, distance, -5);
         }
 
         static bool Hits(Collider2D c, Vector2 o, Vector2 dir, float distance, out float d)

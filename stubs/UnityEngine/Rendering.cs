@@ -142,8 +142,6 @@ namespace UnityEngine
     // Immediate-mode GUI: a label drawn in OnGUI is recorded for the frame, with its rectangle.
     public static class GUI
     {
-        public static GUISkin skin;
-
         public static void Label(Rect position, string text, GUIStyle style)
         {
             if (EngineHost.GuiLabels.Count > 100) EngineHost.GuiLabels.RemoveAt(0);
@@ -151,7 +149,5 @@ namespace UnityEngine
             if (EngineHost.GuiLabelRects.Count > 100) EngineHost.GuiLabelRects.RemoveAt(0);
             EngineHost.GuiLabelRects.Add(position);
         }
-
-        public static void Label(Rect position, string text) { Label(position, text, null); }
     }
 }

@@ -311,7 +311,7 @@ public class BobsRoomTests : GameTest
         Assert.Equal(-20, At("takeMoneyButton").localPosition.y);
         Assert.True(EngineHost.RunUntil(() => Game.timestamp == "90000", 5));
         Assert.Equal("90000", Game.currentTime);
-        Assert.Equal("90000", PlayerPrefs.GetString("bob4_timestamp"));
+        Assert.Equal("90000", PlayerPrefs.GetString("bob4_timestamp", ""));
         Restart();
         Assert.Equal(140, Game.totalMoney);
     }

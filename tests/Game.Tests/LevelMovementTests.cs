@@ -352,7 +352,7 @@ public class LevelMovementTests : GameTest
         Assert.Contains(1, Game.trophiesInStorage);
         Assert.True(Game.levelsStars[0] >= 1);
         Assert.Equal(1, Game.lifetime_wins);
-        Assert.Equal(1, PlayerPrefs.GetInt("bob4_lifetime_wins"));
+        Assert.Equal(1, PlayerPrefs.GetInt("bob4_lifetime_wins", 0));
 
         Restart();
         Assert.Equal(2, Game.levels[0]);
