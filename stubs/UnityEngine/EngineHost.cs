@@ -229,11 +229,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Handles(Component target, string message)
-        {
-            return FindMessage(target.GetType(), message, 1) != null;
-        }
-
         static MethodInfo FindMessage(Type type, string message, int arity)
         {
             var key = (type, message + arity);

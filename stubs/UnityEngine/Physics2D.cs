@@ -218,7 +218,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToList())
                 {
-                    if (!m.destroyed && EngineHost.Handles(m, message)) EngineHost.Send(m, message, arg);
+                    if (!m.destroyed) EngineHost.Send(m, message, arg);
                 }
             }
         }
