@@ -425,7 +425,14 @@ public class BobScript : MonoBehaviour
                         }
                         if (thisEventTags[i] == "Enemies")
                         {
-                            thisEvent[i].GetComponent<EnemyScript>().resurrectEnemy();
+                            if (thisEvent[i].GetComponent<AmbalScript>() != null)
+                            {
+                                thisEvent[i].GetComponent<AmbalScript>().resurrectEnemy();
+                            }
+                            else
+                            {
+                                thisEvent[i].GetComponent<EnemyScript>().resurrectEnemy();
+                            }
                         }
                         // The target was deactivated when taken, so it is reactivated and
                         // re-tagged. Its timer is restored, the flying trophy spawned by

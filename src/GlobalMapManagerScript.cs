@@ -85,7 +85,7 @@ public class GlobalMapManagerScript : MonoBehaviour {
 			russianIcon.name="russia_icon";
 		}else{
 			GameObject.Find("russia_pin").GetComponent<SpriteRenderer>().sprite=russia_pin_close;
-			russianIcon.GetComponent<SpriteRenderer>().sprite=russia_icon_open;
+			russianIcon.GetComponent<SpriteRenderer>().sprite=russia_icon_close;
 			russianIcon.name="russia_icon_close";
 		}
 
@@ -97,7 +97,7 @@ public class GlobalMapManagerScript : MonoBehaviour {
 			japanIcon.name="japan_icon";
 		}else{
 			GameObject.Find("japan_pin").GetComponent<SpriteRenderer>().sprite=japan_pin_close;
-			japanIcon.GetComponent<SpriteRenderer>().sprite=japan_icon_open;
+			japanIcon.GetComponent<SpriteRenderer>().sprite=japan_icon_close;
 			japanIcon.name="japan_icon_close";
 		}
 	}

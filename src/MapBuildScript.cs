@@ -74,6 +74,10 @@ public class MapBuildScript : MonoBehaviour
                 if (GlobalGameSettings.SharedInstance.currentGameSeason == "russia") {
                     GlobalGameSettings.SharedInstance.saveParam("bob4_ru_firstOpenLevel" + levelNumber, GlobalGameSettings.SharedInstance.firstOpenLevel[levelNumber - 1]);
                 }
+
+                if (GlobalGameSettings.SharedInstance.currentGameSeason == "japan") {
+                    GlobalGameSettings.SharedInstance.saveParam("bob4_jp_firstOpenLevel" + levelNumber, GlobalGameSettings.SharedInstance.firstOpenLevel[levelNumber - 1]);
+                }
             
                 if (fencesKol == 3) {
                     buildStatus = "startRemoveFences3";

@@ -295,6 +295,40 @@ public class LevelThreatTests : GameTest
         Assert.Equal("Enemies", ambal.tag);
     }
 
+    [Fact]
+    public void AmbalKnockedOutAfterTheAlertStandsAgainWhenTheLevelIsRewound()
+    {
+        AmbalScript ambal = null;
+        AdManager.rewardedAvailable = false;
+        Level(r =>
+        {
+            LevelRig.Obj("AdManager", 0, 0).AddComponent<AdManager>();
+            LevelRig.Move(r.Alert, 0, F);
+            GameObject rewindStart = LevelRig.Child(GameObject.Find("rewindBack"), "rewindStart", 0, 0);
+            rewindStart.layer = LevelRig.UiLayer;
+            rewindStart.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.5f);
+            ambal = Enemy<AmbalScript>("Ambal2", "Enemies", 1.2f, Sensor(3.2f, 4), "right");
+            ambal.enemyType = AmbalScript.ComponentType.Security;
+            ambal.leftEnd = -4;
+            ambal.rightEnd = 4;
+        }, "Russia7");
+        LevelRig.Frames(3);
+        LevelRig.Hold(KeyCode.UpArrow, 2.1f);
+        Assert.True(Game.levelAlertDoorIsOpen);
+        WalkUntil(KeyCode.RightArrow, () => ambal.name == "Body");
+        Assert.Equal("Untagged", ambal.tag);
+
+        Game.gameover = true;
+        LevelRig.Seconds(2.05f);
+        EngineHost.TapObject("rewindStart");
+        Assert.True(EngineHost.RunUntil(() => !Bob.rewind, 2));
+        Assert.Equal("Ambal2", ambal.name);
+        Assert.Equal("Enemies", ambal.tag);
+        Assert.Equal("stay", ambal.currentAction);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(F, rig.Bob.transform.position.y, 3);
+    }
+
     // ---- J27 mummy ----
 
     static MummyScript Mummy(float x, EnemiesSensorScript sensor, string direction)

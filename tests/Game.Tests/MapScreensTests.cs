@@ -12,7 +12,7 @@ using Xunit;
 public class MapScreensTests : GameTest, IDisposable
 {
     readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-    readonly Sprite pinOpen = new Sprite(), pinClosed = new Sprite(), iconOpen = new Sprite(), starFull = new Sprite();
+    readonly Sprite pinOpen = new Sprite(), pinClosed = new Sprite(), iconOpen = new Sprite(), iconClosed = new Sprite(), starFull = new Sprite();
     readonly Sprite franceEnd = new Sprite(), russiaEnd = new Sprite();
     readonly AudioClip unhide = new AudioClip();
     readonly List<Sprite> digits = Enumerable.Range(0, 10).Select(i => new Sprite()).ToList();
@@ -131,6 +131,7 @@ public class MapScreensTests : GameTest, IDisposable
         map.russia_pin_open = map.japan_pin_open = pinOpen;
         map.russia_pin_close = map.japan_pin_close = pinClosed;
         map.russia_icon_open = map.japan_icon_open = iconOpen;
+        map.russia_icon_close = map.japan_icon_close = iconClosed;
     }
 
     // The scripts that draw a level map: buildings 1-3 (building 2 has three fences), their stars, the
@@ -218,6 +219,8 @@ public class MapScreensTests : GameTest, IDisposable
         Assert.False(map.russianIcon.GetComponent<ButtonScript>().notClickable);
         Assert.Equal("japan_icon_close", map.japanIcon.name);
         Assert.Same(pinClosed, Find<SpriteRenderer>("japan_pin").sprite);
+        Assert.Same(iconOpen, map.russianIcon.GetComponent<SpriteRenderer>().sprite);
+        Assert.Same(iconClosed, map.japanIcon.GetComponent<SpriteRenderer>().sprite);
 
         EngineHost.TapObject("russia_icon");
         Assert.Equal("LevelMapRussia", Scene);
@@ -325,6 +328,22 @@ public class MapScreensTests : GameTest, IDisposable
         Assert.Equal(0f, Y("levelBuildNumber2"));
         Assert.Null(GameObject.Find("level2FenceFront1"));
         Assert.Equal(0.6f, Y("levelsSecretRoom"), 3);
+    }
+
+    [Fact]
+    public void JapanMapRemembersItsDroppedFencesAfterARestart()
+    {
+        SaveLevels("japan", 2, 1);
+        Game.initVariables_japan("japan");
+        Open("LevelMap", BuildMapView);
+        Assert.Same(unhide, Find<AudioSource>("MapBuilds").lastPlayed);
+        Assert.Equal(-20f, Y("levelBuildNumber2"));
+
+        Restart();
+        Game.initVariables_japan("japan");
+        Open("LevelMap", BuildMapView);
+        Assert.Equal("open", Find<MapBuildScript>("build2").buildStatus);
+        Assert.Equal(0f, Y("levelBuildNumber2"));
     }
 
     [Fact]

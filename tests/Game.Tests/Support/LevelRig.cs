@@ -7,7 +7,7 @@ using UnityEngine;
 // The base rig of a level scene (R0): every object BobScript, ScreensInput and the HUD scripts look up at Start,
 // built in code when the scene loads, so Application.loadedLevelName is the level's name. Bob stands on the floor
 // y = LevelRig.Floor; the target, alert door, exit door and the one hidden stash are parked far to the right
-// (x >= 20) until a test moves them next to Bob. See /work/notes/levelrig.md.
+// (x >= 20) until a test moves them next to Bob.
 public sealed class LevelRig
 {
     public const float Floor = -2.3f;
@@ -98,6 +98,9 @@ public sealed class LevelRig
         {
             if (scene.ToLower().StartsWith(season))
             {
+                // Russia and Japan are loaded as the global map loads them; France is the state's own season.
+                if (season == "russia") g.initVariables_russia(season);
+                if (season == "japan") g.initVariables_japan(season);
                 g.currentGameSeason = season;
                 g.currentLevelNumber = int.Parse(scene.Substring(season.Length));
             }
