@@ -26,10 +26,10 @@ public class LevelFlowTests : GameTest
 
     // A level whose alert door is opened by holding Up at Bob's start (x 0), with the rewind menu's buttons and the
     // ad manager that follows the SDK's rewarded-video readiness.
-    static LevelRig AlertLevel(Action<LevelRig> extra = null)
+    internal static LevelRig AlertLevel(Action<LevelRig> extra = null, string scene = "France3")
     {
         AdManager.rewardedAvailable = false;
-        return LevelRig.Load("France3", 0, LevelRig.Floor, r =>
+        return LevelRig.Load(scene, 0, LevelRig.Floor, r =>
         {
             LevelRig.Obj("AdManager", 0, 0).AddComponent<AdManager>();
             LevelRig.Move(r.Alert, 0, LevelRig.Floor);
@@ -49,7 +49,7 @@ public class LevelFlowTests : GameTest
         return padlock;
     }
 
-    static void OpenAlertDoor()
+    internal static void OpenAlertDoor()
     {
         LevelRig.Frames(3);
         LevelRig.Hold(KeyCode.UpArrow, 2.1f);
@@ -57,7 +57,7 @@ public class LevelFlowTests : GameTest
     }
 
     // Captured: 2 s later the rewind offer is up (or the level has left).
-    static void Capture()
+    internal static void Capture()
     {
         Game.gameover = true;
         LevelRig.Seconds(2.05f);

@@ -299,27 +299,18 @@ public class LevelThreatTests : GameTest
     public void AmbalKnockedOutAfterTheAlertStandsAgainWhenTheLevelIsRewound()
     {
         AmbalScript ambal = null;
-        AdManager.rewardedAvailable = false;
-        Level(r =>
+        rig = LevelFlowTests.AlertLevel(r =>
         {
-            LevelRig.Obj("AdManager", 0, 0).AddComponent<AdManager>();
-            LevelRig.Move(r.Alert, 0, F);
-            GameObject rewindStart = LevelRig.Child(GameObject.Find("rewindBack"), "rewindStart", 0, 0);
-            rewindStart.layer = LevelRig.UiLayer;
-            rewindStart.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.5f);
             ambal = Enemy<AmbalScript>("Ambal2", "Enemies", 1.2f, Sensor(3.2f, 4), "right");
             ambal.enemyType = AmbalScript.ComponentType.Security;
             ambal.leftEnd = -4;
             ambal.rightEnd = 4;
         }, "Russia7");
-        LevelRig.Frames(3);
-        LevelRig.Hold(KeyCode.UpArrow, 2.1f);
-        Assert.True(Game.levelAlertDoorIsOpen);
+        LevelFlowTests.OpenAlertDoor();
         WalkUntil(KeyCode.RightArrow, () => ambal.name == "Body");
         Assert.Equal("Untagged", ambal.tag);
 
-        Game.gameover = true;
-        LevelRig.Seconds(2.05f);
+        LevelFlowTests.Capture();
         EngineHost.TapObject("rewindStart");
         Assert.True(EngineHost.RunUntil(() => !Bob.rewind, 2));
         Assert.Equal("Ambal2", ambal.name);
