@@ -91,7 +91,9 @@ public class AmbalScript : MonoBehaviour
 	//Метод, что содержит в себе паттерн перемещения, а также вызывает анимацию и устанавливает реакцию врага в соответствии с его индексом
 	private void Update (){
 		//Если время идет слишком быстро, враг останавливается и прячет восклицательный знак
-		if (Time.timeScale > 1 && currentAction != "kicked"){
+		// A knockout or shock under way runs to its end, and a guard already standing keeps his
+		// way, so his direction does not flip each frame.
+		if (Time.timeScale > 1 && currentAction != "kicked" && currentAction != "kicking" && currentAction != "shocked" && currentAction != "stay"){
 			alertSprite.sortingLayerName = "Default";
 			alertSprite.sortingOrder = -10;
 			stopWalk ();
@@ -421,16 +423,19 @@ public class AmbalScript : MonoBehaviour
 		// starting over.
 		float TimerPercent = ((1.18f - warningMask.localPosition.y)*100f)/0.48f;//	*100 / затраченное_время
 		if (GlobalGameSettings.SharedInstance.skin4SpyTimeReaction){
-			// Here the coefficient is applied to a fixed 1.5 rather than to the base time, unlike
-			// startWarning, and the trophy 12 bonus is not applied at all.
 			animationTimer = 1.5f + (1f + 0.5f)*GlobalGameSettings.SharedInstance.timeReactionCoef;
 		}
 		else{
 			animationTimer = 1.5f;
 		}
-		// Only the remaining share of the full reaction time is used, so the alert fires when the
-		// mask would have reached the top had it never backed off.
+		// The trophy 12 bonus stretches the full time as in startWarning.
+		if (GlobalGameSettings.SharedInstance.currentGameSeason == "russia" && GlobalGameSettings.SharedInstance.checkTrophyInSlots (12)){
+			animationTimer = animationTimer + animationTimer*GlobalGameSettings.SharedInstance.timeReactionCoef2;
+		}
+		// Only the remaining share of the full reaction time is used, and the mask climbs the rest
+		// of the way over it, so the alert fires when the mask reaches the top.
 		animationTimer = TimerPercent*animationTimer/100f;
+		warningMaskSpeed = (1.18f - warningMask.localPosition.y)/((animationTimer)/Time.deltaTime);
 		isAnimation = true;
 
 		GetComponent <AudioSource>().PlayOneShot (angrySound);
@@ -576,7 +581,7 @@ public class AmbalScript : MonoBehaviour
 		//Установка состояния - анимации
 		isAnimation = true;
 		
-		// The warning mask is turned off here and nothing in this class turns it on again.
+		// The warning mask is turned off here; resurrectEnemy turns it on again.
 		warningMask.gameObject.SetActive (false);
 	}
 	private string prevName;
@@ -603,6 +608,7 @@ public class AmbalScript : MonoBehaviour
 		enemySprite.sortingOrder = 0;
 		sleepSprite.sortingLayerName = "Default";
 		sleepSprite.sortingOrder = -10;
+		warningMask.gameObject.SetActive (true);
 
 		// Clearing enemyHere stops the revived guard being reported as a fallen body.
 		sensor.enemyHere = false;

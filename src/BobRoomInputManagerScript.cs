@@ -249,7 +249,8 @@ public class BobRoomInputManagerScript : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (Input.GetKeyDown(KeyCode.M))
+		// The M key's coins are a tool for the editor only.
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.M))
 		{
 			GlobalGameSettings.SharedInstance.totalMoney += 10000;
 		}

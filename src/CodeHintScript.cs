@@ -55,7 +55,7 @@ public class CodeHintScript : MonoBehaviour
     {
         if (adType.Equals(EnumAdType.RewardVideo))
         {
-            if (!bob.noteHintActive)
+            if (!bob.noteHintActive && bob.noteSeen)
             {
                 adWindow.SetActive(true);
             }

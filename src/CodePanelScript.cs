@@ -345,7 +345,7 @@ public class CodePanelScript : MonoBehaviour {
 
             //after 4 symbols check code
 
-            if (codeText.text.Length==4)
+            if (codeText.text.Length>=4)
             {
                 if (codeText.text == door_code)
                 {

@@ -79,6 +79,7 @@ public class CostumeCounterPrice : MonoBehaviour
         }
         else
         {
+            gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x + deltaCenterX, gameObject.transform.localPosition.y, 10);
             costumeDigit6.color = new Color(1, 1, 1, 1);
             numberIndicator = true;
         }

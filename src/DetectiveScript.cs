@@ -878,6 +878,7 @@ public class DetectiveScript : MonoBehaviour
     /// <summary>
     /// Restores the pre-round state from the Start snapshots and parks the detective above the
     /// level at (-4.2, 20), with the appear animation frozen at timeScale 0 until prepareToFall.
+    /// A ride in a lift or a stair is called off: full size, not kinematic, not elevating.
     /// </summary>
     public void restartDetective()
     {
@@ -885,6 +886,11 @@ public class DetectiveScript : MonoBehaviour
         hideTimerText.HideAlarmBar();
 
         transform.localPosition = new Vector3(-4.2f, 20f, 0);
+        transform.localScale = new Vector3(1, 1, 1);
+        body.isKinematic = false;
+        isElevated = false;
+        enemySprite.sortingLayerName = "hero";
+        enemySprite.sortingOrder = -1;
 
         hideStopTime = startHideStopTime;
         direction = startDirection;

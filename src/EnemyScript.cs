@@ -126,10 +126,10 @@ public class EnemyScript : MonoBehaviour
 
 	private void Update()
 	{
-		// Above normal time scale the guard is kept standing and the alert icon hidden. Only a
-		// knocked-out guard is left alone. The same check repeats in FixedUpdate for the alert
-		// state.
-		if (Time.timeScale > 1f && this.currentAction != "kicked")
+		// Above normal time scale the guard is kept standing and the alert icon hidden. A guard
+		// knocked out, falling or shocked is left alone, and one already standing keeps his way.
+		// The same check repeats in FixedUpdate for the alert state.
+		if (Time.timeScale > 1f && this.currentAction != "kicked" && this.currentAction != "kicking" && this.currentAction != "shocked" && this.currentAction != "stay")
 		{
 			this.alertSprite.sortingLayerName = "Default";
 			this.alertSprite.sortingOrder = -10;
@@ -509,10 +509,14 @@ public class EnemyScript : MonoBehaviour
 		{
 			this.animationTimer = 1.5f;
 		}
-		// Scales the full reaction time by the share left, so the alarm fires when the mask
-		// reaches the top again. The mask keeps the warningMaskSpeed set for the earlier rise or
-		// fade.
+		if (GlobalGameSettings.SharedInstance.currentGameSeason == "russia" && GlobalGameSettings.SharedInstance.checkTrophyInSlots(12))
+		{
+			this.animationTimer += this.animationTimer * GlobalGameSettings.SharedInstance.timeReactionCoef2;
+		}
+		// Scales the full reaction time by the share left, and the mask climbs the rest of the way
+		// over it, so the alarm fires when the mask reaches the top again.
 		this.animationTimer = num * this.animationTimer / 100f;
+		this.warningMaskSpeed = (1.18f - this.warningMask.localPosition.y) / (this.animationTimer / Time.deltaTime);
 		this.isAnimation = true;
 		base.GetComponent<AudioSource>().PlayOneShot(this.angrySound);
 	}
@@ -684,6 +688,7 @@ public class EnemyScript : MonoBehaviour
 		this.enemySprite.sortingOrder = 0;
 		this.sleepSprite.sortingLayerName = "Default";
 		this.sleepSprite.sortingOrder = -10;
+		this.warningMask.gameObject.SetActive(true);
 		this.sensor.enemyHere = false;
 	}
 

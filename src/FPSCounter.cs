@@ -12,7 +12,7 @@ public class FPSCounter : MonoBehaviour
 
   private float timer;
   private float deltaTime;
-  private string averageText;
+  private string averageText = "";
   private float averageFPS;
   private float averageMs;
   private int refreshed;
@@ -76,8 +76,9 @@ public class FPSCounter : MonoBehaviour
       timer = 0;
     }
 
-    // Before the first sample refreshed is 0, giving NaN in the average text.
-    averageText = string.Format("Average: {0:0.0} ms ({1:0.} fps)", (averageMs / refreshed), (averageFPS / refreshed));
+    // Before the first sample the average line stays empty.
+    if (refreshed > 0)
+      averageText = string.Format("Average: {0:0.0} ms ({1:0.} fps)", (averageMs / refreshed), (averageFPS / refreshed));
     GUI.Label(rect, fpsText, style);
     GUI.Label(rect2, averageText, style);
   }

@@ -26,12 +26,13 @@ public class FlyTrophyScript : MonoBehaviour {
 		// Fixed world position, not read from the scene.
 		endPoint = new Vector3(-0.98f, 3.52f, 0f);
 
+		// The tutorial has its own trophy; in a level, currentLevelNumber must be a valid index
+		// into trophies.
 		if (Application.loadedLevelName == "Level0") {
 			moneyColor.sprite = trophies [14];
+		} else {
+			moneyColor.sprite = trophies [GlobalGameSettings.SharedInstance.currentLevelNumber];
 		}
-		// This assignment always runs after the Level0 branch and replaces its sprite;
-		// currentLevelNumber must be a valid index into trophies.
-		moneyColor.sprite = trophies [GlobalGameSettings.SharedInstance.currentLevelNumber];
 		GlobalGameSettings.SharedInstance.currentLevelTrophy = GlobalGameSettings.SharedInstance.currentLevelNumber;
 
 		if (GlobalGameSettings.SharedInstance.hiResScreen) {

@@ -411,12 +411,11 @@ public class GadgetsShopJapanScript : MonoBehaviour {
 						GlobalGameSettings.SharedInstance.gadgetSlots [2] = 0;
 						beltPriceText.text = "";
 					}
-					// The sink amount logged is levelMoney, not the slot price charged on the next
-					// line.
+					// The sink amount logged is the slot price charged on the next line.
 					GameAnalyticsSDK.GameAnalytics.NewResourceEvent (
                     GameAnalyticsSDK.GAResourceFlowType.Sink, 
                     "Money", 
-                    GlobalGameSettings.SharedInstance.levelMoney,
+                    GlobalGameSettings.SharedInstance.gadgetsPrice [0],
                     "GadgetSlot",
                     "slot"
                 );
@@ -612,14 +611,12 @@ public class GadgetsShopJapanScript : MonoBehaviour {
 					setSlot (5);
 					GlobalGameSettings.SharedInstance.totalMoney -= GlobalGameSettings.SharedInstance.gadgetsPrice [5];
 					MoneyCounter.refreshTotalMoney ();
+					GameAnalyticsSDK.GameAnalytics.NewDesignEvent ("BuyGadget:Japan:Umbrella");
 				}
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-				// For gadgets 5 and 6 the design event is sent on every press, whether or not the
-				// purchase went through.
-				GameAnalyticsSDK.GameAnalytics.NewDesignEvent ("BuyGadget:Japan:Umbrella");
 				gadgetButtonDown [4] = 1;
 			} 
 			else if (hit.collider.name == "removeGadget5") 
@@ -642,12 +639,12 @@ public class GadgetsShopJapanScript : MonoBehaviour {
 					setSlot (6);
 					GlobalGameSettings.SharedInstance.totalMoney -= GlobalGameSettings.SharedInstance.gadgetsPrice [6];
 					MoneyCounter.refreshTotalMoney ();
+					GameAnalyticsSDK.GameAnalytics.NewDesignEvent ("BuyGadget:Japan:Taser");
 				}
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-				GameAnalyticsSDK.GameAnalytics.NewDesignEvent ("BuyGadget:Japan:Taser");
 				gadgetButtonDown [5] = 1;
 			} 
 			else if (hit.collider.name == "removeGadget6") 

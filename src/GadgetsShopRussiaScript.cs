@@ -270,7 +270,7 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 
 		// Gadgets 5 and 6 follow the same teaser and free-grant rules, but for the "russia"
 		// season.
-		if (GlobalGameSettings.SharedInstance.levels [3] == 0 && GlobalGameSettings.SharedInstance.currentGameSeason == "russia") {
+		if (GlobalGameSettings.SharedInstance.levels [4] == 0 && GlobalGameSettings.SharedInstance.currentGameSeason == "russia") {
 			buyGadget5Button.transform.position = new Vector3 (-2.9f, -60, 0);
 			if (!firstGadgetNewItem) {
 				gadgetPlate5.sprite = gadgetPlateEmpty;
@@ -307,7 +307,7 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 		}
 
 
-		if (GlobalGameSettings.SharedInstance.levels [9] == 0 && GlobalGameSettings.SharedInstance.currentGameSeason == "russia") {
+		if (GlobalGameSettings.SharedInstance.levels [10] == 0 && GlobalGameSettings.SharedInstance.currentGameSeason == "russia") {
 			buyGadget6Button.transform.position = new Vector3 (-2.9f, -60, 0);
 			if (!firstGadgetNewItem) {
 				gadgetPlate6.sprite = gadgetPlateEmpty;
@@ -377,9 +377,8 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 						beltPriceText.text = "";
 					}
 
-                    // This reports levelMoney as the amount, not gadgetsPrice[0]. The same pattern
-                    // is used for gadget purchases.
-                    GameAnalytics.NewResourceEvent (GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.levelMoney,
+                    // The amount is the slot price charged on the next line.
+                    GameAnalytics.NewResourceEvent (GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[0],
                         "GadgetSlot", "slot");
 
 					GlobalGameSettings.SharedInstance.totalMoney -= GlobalGameSettings.SharedInstance.gadgetsPrice [0];
@@ -426,7 +425,7 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 
 					GameAnalytics.NewDesignEvent ("BuyGadget:Russia:MasterKey");
 
-                    GameAnalytics.NewResourceEvent (GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.levelMoney,
+                    GameAnalytics.NewResourceEvent (GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[1],
                         "Gadget", "MasterKey");
 
 					Application.ExternalCall("gaCustomEvent","item_bought", "item_name", "Master key", 0);
@@ -469,7 +468,7 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 
 					GameAnalytics.NewDesignEvent ("BuyGadget:Russia:InstantPhoto");
 
-                    GameAnalytics.NewResourceEvent (GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.levelMoney,
+                    GameAnalytics.NewResourceEvent (GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[2],
                         "Gadget", "InstantPhoto");
 
 					Application.ExternalCall("gaCustomEvent","item_bought", "item_name", "Instant photo", 0);
@@ -578,12 +577,11 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 
 					GlobalGameSettings.SharedInstance.totalMoney -= GlobalGameSettings.SharedInstance.gadgetsPrice [5];
 					MoneyCounter.refreshTotalMoney ();
+					// For gadgets 5 and 6 no resource event is sent.
+					GameAnalytics.NewDesignEvent ("BuyGadget:Russia:Umbrella");
 				}else{
 					bobRoom.ShowRewardedVideoPopup ();
 				}
-				// For gadgets 5 and 6, the design event is sent on every buy press, including when
-				// there are too few coins. No resource event is sent for these two.
-				GameAnalytics.NewDesignEvent ("BuyGadget:Russia:Umbrella");
 				gadgetButtonDown[4] = 1;
 			}else if(hit.collider.name =="removeGadget5"){
 				removeSlot (5);
@@ -604,10 +602,10 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 
 					GlobalGameSettings.SharedInstance.totalMoney -= GlobalGameSettings.SharedInstance.gadgetsPrice [6];
 					MoneyCounter.refreshTotalMoney ();
+					GameAnalytics.NewDesignEvent ("BuyGadget:Russia:Taser");
 				}else{
 					bobRoom.ShowRewardedVideoPopup ();
 				}
-				GameAnalytics.NewDesignEvent ("BuyGadget:Russia:Taser");
 				gadgetButtonDown[5] = 1;
 			}else if(hit.collider.name =="removeGadget6"){
 				removeSlot (6);

@@ -308,13 +308,13 @@ public class GadgetsShopScript : MonoBehaviour
                             { "item_type", "gadget" },
                             { "item_price", GlobalGameSettings.SharedInstance.gadgetsPrice[1] }
                         });
+                    GameAnalytics.NewDesignEvent("BuyGadget:France:Masterkey");
+                    GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[1], "Gadget", "MasterKey");
                 }
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-                GameAnalytics.NewDesignEvent("BuyGadget:France:Masterkey");
-                GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[1], "Gadget", "MasterKey");
                 gadgetButtonDown[0] = 1;
             }
             else if (hit.collider.name == "removeGadget1")
@@ -345,13 +345,13 @@ public class GadgetsShopScript : MonoBehaviour
                             { "item_type", "gadget" },
                             { "item_price", GlobalGameSettings.SharedInstance.gadgetsPrice[2] }
                         });
+                    GameAnalytics.NewDesignEvent("BuyGadget:France:InstantPhoto");
+                    GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[2], "Gadget", "InstantPhoto");
                 }
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-                GameAnalytics.NewDesignEvent("BuyGadget:France:InstantPhoto");
-                GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[2], "Gadget", "InstantPhoto");
                 gadgetButtonDown[1] = 1;
             }
             else if (hit.collider.name == "removeGadget2")
@@ -381,13 +381,13 @@ public class GadgetsShopScript : MonoBehaviour
                             { "item_type", "gadget" },
                             { "item_price", GlobalGameSettings.SharedInstance.gadgetsPrice[3] }
                         });
+                    GameAnalytics.NewDesignEvent("BuyGadget:France:Box");
+                    GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[3], "Gadget", "Box");
                 }
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-                GameAnalytics.NewDesignEvent("BuyGadget:France:Box");
-                GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[3], "Gadget", "Box");
                 gadgetButtonDown[2] = 1;
             }
             else if (hit.collider.name == "removeGadget3")
@@ -417,13 +417,13 @@ public class GadgetsShopScript : MonoBehaviour
                             { "item_type", "gadget" },
                             { "item_price", GlobalGameSettings.SharedInstance.gadgetsPrice[4] }
                         });
+                    GameAnalytics.NewDesignEvent("BuyGadget:France:StunGun");
+                    GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[4], "Gadget", "StunGun");
                 }
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-                GameAnalytics.NewDesignEvent("BuyGadget:France:StunGun");
-                GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[4], "Gadget", "StunGun");
                 gadgetButtonDown[3] = 1;
             }
             else if (hit.collider.name == "removeGadget4")
@@ -447,13 +447,13 @@ public class GadgetsShopScript : MonoBehaviour
                     setSlot(5);
                     GlobalGameSettings.SharedInstance.totalMoney = GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[5];
                     MoneyCounter.refreshTotalMoney();
+                    GameAnalytics.NewDesignEvent("BuyGadget:France:Umbrella");
+                    GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[5], "Gadget", "Umbrella");
                 }
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-                GameAnalytics.NewDesignEvent("BuyGadget:France:Umbrella");
-                GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[5], "Gadget", "Umbrella");
                 gadgetButtonDown[4] = 1;
             }
             else if (hit.collider.name == "removeGadget5")
@@ -477,13 +477,13 @@ public class GadgetsShopScript : MonoBehaviour
                     setSlot(6);
                     GlobalGameSettings.SharedInstance.totalMoney = GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[6];
                     MoneyCounter.refreshTotalMoney();
+                    GameAnalytics.NewDesignEvent("BuyGadget:France:Taser");
+                    GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[6], "Gadget", "Taser");
                 }
                 else
                 {
                     bobRoom.ShowRewardedVideoPopup();
                 }
-                GameAnalytics.NewDesignEvent("BuyGadget:France:Taser");
-                GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Money", GlobalGameSettings.SharedInstance.gadgetsPrice[6], "Gadget", "Taser");
                 gadgetButtonDown[5] = 1;
             }
             else if (hit.collider.name == "removeGadget6")

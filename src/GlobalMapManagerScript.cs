@@ -128,7 +128,8 @@ public class GlobalMapManagerScript : MonoBehaviour {
 		}
 
 		//Прочтение всего комикса
-		if (HasInput() && showComix==true) {
+		// Once a load has started the skip button is gone, and later taps start nothing.
+		if (HasInput() && showComix==true && GameObject.Find("skipButton")!=null) {
 			if (GlobalGameSettings.SharedInstance.levels[0]==0) {
 				//Обучающий уровень (дедушка)
 				GlobalGameSettings.SharedInstance.currentLevelNumber=0;

@@ -870,7 +870,7 @@ public class HackerKitScript : MonoBehaviour
 		}
 		
 		if (direction == "down") {
-			if (idy - 1 < 12 && checkPlace(idx, idy + 1) < 2) {
+			if (idy + 1 < 12 && checkPlace(idx, idy + 1) < 2) {
 				idy++;
 				grid [idx, idy] = 1;
 				setDot (idx, idy);

@@ -35,7 +35,7 @@ public class IntrerstitialAdsScript : MonoBehaviour
 		AudioListener.volume = 0;
 
     showAd = true;
-    Evvanor.Instance.ShowBannerAd();
+    GlobalGameSettings.SharedInstance.ShowBanner();
     GlobalGameSettings.SharedInstance.adsTimestamp = Time.time;
 
         if (!Application.isEditor && GlobalGameSettings.SharedInstance.adsFree == 0) {

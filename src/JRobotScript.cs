@@ -109,10 +109,10 @@ public class JRobotScript : MonoBehaviour {
         if (checkForBob() && currentAction != "warning" && currentAction != "run") {
             startWarning();
         }
-        // Only an active robot (tag JRobot) cancels warning or run here. A kicked robot is
-        // Untagged, and checkForBob is false for it anyway.
+        // Only an active robot (tag JRobot) cancels a run here; a warning falls back to
+        // backFromYellow below. A kicked robot is Untagged, and checkForBob is false for it anyway.
         if (checkForBob() == false && gameObject.tag == "JRobot") {
-            if (currentAction == "warning" || currentAction == "run") {
+            if (currentAction == "run") {
                 warningEnd();
             }
         }
@@ -127,7 +127,7 @@ public class JRobotScript : MonoBehaviour {
             // The speed is set so the mask covers the distance back to the low position over
             // warningStopTime at the current frame rate. For example, with y = 1.18, 0.6 s and 60
             // fps, 0.48 / 36 gives about 0.0133 per frame.
-            warningMaskSpeed = (Mathf.Abs(0.48f - warningMask.localPosition.y)/(warningStopTime/Time.deltaTime) );
+            warningMaskSpeed = (Mathf.Abs(0.7f - warningMask.localPosition.y)/(warningStopTime/Time.deltaTime) );
         }
     }
 
@@ -238,6 +238,7 @@ public class JRobotScript : MonoBehaviour {
         // 0.48 is the mask distance from 0.7 to 1.18, spread over the frames in warningStopTime at
         // the current deltaTime.
         warningMaskSpeed = 0.48f/(warningStopTime/Time.deltaTime);
+        warningTimer = warningStopTime;
         GetComponent<AudioSource>().PlayOneShot(angrySound);
 
         currentAction = "warning";
@@ -350,8 +351,8 @@ public class JRobotScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Undoes kickOff: the robot is tagged JRobot again and returns to idle, and the sensor enemy
-    /// flag is cleared. The gameObject name and warningMask stay as kickOff left them.
+    /// Undoes kickOff: the robot is tagged JRobot again and returns to idle with its warning mask
+    /// shown, and the sensor enemy flag is cleared. The gameObject name stays as kickOff left it.
     /// </summary>
     public void resurrectRobot() {
         gameObject.tag = "JRobot";
@@ -364,6 +365,7 @@ public class JRobotScript : MonoBehaviour {
         newWarningBack.sortingOrder = -10;        newWarningOrange.sortingLayerName = "Default";        newWarningOrange.sortingOrder = -10;
         alertSprite.sortingLayerName = "Default";
         alertSprite.sortingOrder = -10;
+        warningMask.gameObject.SetActive(true);
         sensor.enemyHere = false;
     }
 

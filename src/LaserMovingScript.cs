@@ -67,9 +67,9 @@ if(currentAction== "move" && vertical){
 				
 		}
 
-// On game over the laser halts in a distinct "stop" state, resuming once game over clears.
+// On game over the laser halts in a distinct "stop" state, resuming its way once game over
+// clears.
 if(GlobalGameSettings.SharedInstance.gameover && currentAction == "move" ){
-stopMove();
 currentAction = "stop";
 } 
 

@@ -129,8 +129,8 @@ public class MainMenuInputManager : MonoBehaviour
 
         // A tap after the comic is fully shown picks the next scene. With season 1 not open it
         // goes to Level0 if level 0 has no progress, otherwise to LevelMap. With season 1 open it
-        // goes to GlobalMap.
-        if (HasInput() && showComix) {
+        // goes to GlobalMap. Once a load has started the skip button is gone and taps do nothing.
+        if (HasInput() && showComix && GameObject.Find("skipButton") != null) {
 
             if (GlobalGameSettings.SharedInstance.game_seasons[1] == 0) {
                 if (GlobalGameSettings.SharedInstance.levels[0] == 0) {

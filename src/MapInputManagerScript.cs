@@ -30,8 +30,8 @@ public class MapInputManagerScript : MonoBehaviour {
         GlobalGameSettings.SharedInstance.change_prices();
         GlobalGameSettings.SharedInstance.refresh_gadget_prices();
         GlobalGameSettings.SharedInstance.currentGameScene = "map";
-        // Reset on every map load, so the reload Update starts below does not repeat in the new
-        // scene.
+        // Reset on every map load and once the reload has started, so the reload Update starts
+        // below is requested once.
         GlobalGameSettings.SharedInstance.clearIsComplete = false;
 
         guiCamera = GameObject.Find("MainCamera").GetComponent<Camera>();
@@ -72,12 +72,14 @@ public class MapInputManagerScript : MonoBehaviour {
     private void OnDestroy()
     {
         ObviVo.Unity.Evvanor.Instance.AdvertisementCallbacks.OnAdFinished -= RewardedVideoAdRewardedEvent;
+        ObviVo.Unity.Evvanor.Instance.AdvertisementCallbacks.OnAdAvailable -= OnAdAvailable;
     }
 
     void Update() {
 
 		// Set true elsewhere once progress is cleared; the current scene is then reloaded.
 		if(GlobalGameSettings.SharedInstance.clearIsComplete==true) {
+            GlobalGameSettings.SharedInstance.clearIsComplete = false;
             GlobalGameSettings.SharedInstance.HideBanner();
             Application.LoadLevelAsync(Application.loadedLevelName);
         }
@@ -151,7 +153,6 @@ public class MapInputManagerScript : MonoBehaviour {
             if(hit.collider.name=="level0") {
                 GlobalGameSettings.SharedInstance.DestroyBanner();
                 GlobalGameSettings.SharedInstance.currentGameScene = "load";
-                GameAnalytics.NewProgressionEvent (GAProgressionStatus.Start, "tutorial");
                 if(GlobalGameSettings.SharedInstance.levels[3]==0) GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "tutorial");
                 GameObject.Find("MapBuilds").GetComponent<AudioSource>().PlayOneShot(button_click);
                 guiCamera.transform.position = new Vector3(14f, 0f, -10f);

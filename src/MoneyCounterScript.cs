@@ -37,10 +37,10 @@ public class MoneyCounterScript : MonoBehaviour {
     }
 
 	void Update () {
-        // Count-up: adds a tenth of the target each frame. When it passes the target, the exact
-        // target is drawn and counting stops.
+        // Count-up: adds a tenth of the target each frame, at least 1. When it reaches the target,
+        // the exact target is drawn and counting stops.
         if(startSpini==true) {
-            if(currentScore>currentScoreToSpini) {
+            if(currentScore>=currentScoreToSpini) {
                 startSpini = false;
                 showScore(currentScoreToSpini);
             } else {
@@ -69,8 +69,8 @@ public class MoneyCounterScript : MonoBehaviour {
         // values first.
         currentScoreToSpini = currentScoreToSpini + score;
         // Integer division runs before rounding, so the remainder is dropped: 255 gives a step of
-        // 25.
-        spini_counter =  Mathf.RoundToInt(currentScoreToSpini / 10);
+        // 25, and a target under 10 a step of 1.
+        spini_counter =  Mathf.Max(1, Mathf.RoundToInt(currentScoreToSpini / 10));
         startSpini = true;
     }
 
@@ -108,6 +108,7 @@ public class MoneyCounterScript : MonoBehaviour {
         }
         if(q6==0 && startShownNumbers==false) mdc6.color=new Color(1f, 1f, 1f, 0f);
         else {
+            if(isTotalMoneyCounter)transform.localPosition = new Vector3(transform.localPosition.x+deltaCenterX, transform.localPosition.y, 10);
             mdc6.color=new Color(1f, 1f, 1f, 1f);
             startShownNumbers=true;
         }

@@ -40,9 +40,10 @@ public class MummyScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // While time runs faster than normal, the mummy is held in stay every frame. The warning
-        // and kick checks below also need timeScale of exactly 1.
-        if (Time.timeScale > 1f) {
+        // While time runs faster than normal, the mummy is held in stay, unless it is knocked out,
+        // shocked or already standing. The warning and kick checks below also need timeScale of
+        // exactly 1.
+        if (Time.timeScale > 1f && currentAction != "kicked" && currentAction != "shocked" && currentAction != "stay") {
             stopWalk();
         }
         if (isAnimation == true) {
@@ -235,6 +236,7 @@ public class MummyScript : MonoBehaviour {
             if (wallLeft == true) {
                 GetComponent<AudioSource>().Stop();
                 currentAction = "stay";
+                enemyAnim.AnimationName = "anim_idle1";
                 resetAction();
             }
         } else {

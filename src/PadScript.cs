@@ -11,9 +11,9 @@ public class PadScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		prevTag = tag;
-		// The door's world position is saved once so closeSidedoor can put it back after
+		// The door's local position is saved once so closeSidedoor can put it back after
 		// openSidedoor moves it.
-		baseSidedoorPosition = GameObject.Find(doorName).transform.position;
+		baseSidedoorPosition = GameObject.Find(doorName).transform.localPosition;
 		padlockSprite = GetComponent<SpriteRenderer>();
 	}
 	

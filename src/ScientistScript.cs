@@ -66,11 +66,11 @@ public class ScientistScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Whenever time runs faster than normal, every guard that has not been knocked out is
-        // forced back to idle on each frame and its alert mark is hidden.
+        // Whenever time runs faster than normal, every guard that has not been knocked out or
+        // shocked, and is not already standing, is forced back to idle and its alert mark is hidden.
         if (Time.timeScale > 1)
         {
-            if (currentAction != "kicked")
+            if (currentAction != "kicked" && currentAction != "kicked_after_shock" && currentAction != "shocked" && currentAction != "stay")
             {
                 alertSprite.sortingLayerName = "Default";
                 alertSprite.sortingOrder = -10;
@@ -390,6 +390,7 @@ public class ScientistScript : MonoBehaviour
             {
                 GetComponent<AudioSource>().Stop();
                 currentAction = "stay";
+                enemyAnim.AnimationName = "anim_idle";
                 resetAction();
             }
         }
@@ -465,9 +466,13 @@ public class ScientistScript : MonoBehaviour
         {
             animationTimer = 1.4f;
         }
+        if (GlobalGameSettings.SharedInstance.currentGameSeason == "russia" && GlobalGameSettings.SharedInstance.checkTrophyInSlots(12)) {
+            animationTimer += animationTimer * GlobalGameSettings.SharedInstance.timeReactionCoef2;
+        }
         // Scales the full alert time by the percent left, so a re-alert near the top of the bar
-        // reaches "run" almost at once.
+        // reaches "run" almost at once; the mask climbs the rest of the way over that time.
         animationTimer = newValue * animationTimer / 100;
+        warningMaskSpeed = (1.18f - warningMask.localPosition.y) / (animationTimer / Time.deltaTime);
         isAnimation = true;
         GetComponent<AudioSource>().PlayOneShot(angrySound);
     }
@@ -555,6 +560,7 @@ public class ScientistScript : MonoBehaviour
         enemySprite.sortingOrder = 0;
         sleepSprite.sortingLayerName = "Default";
         sleepSprite.sortingOrder = -10;
+        warningMask.gameObject.SetActive(true);
         sensor.enemyHere = false;
     }
 
@@ -716,11 +722,11 @@ public class ScientistScript : MonoBehaviour
 
             if (enemyAnim.skeleton.FlipX == false)
             {
-                this.gameObject.GetComponent<BoxCollider2D>().offset.Set(0.3f, 0.5f);
+                this.gameObject.GetComponent<BoxCollider2D>().offset = new Vector2(0.3f, 0.5f);
             }
             else
             {
-                this.gameObject.GetComponent<BoxCollider2D>().offset.Set(-0.3f, 0.5f);
+                this.gameObject.GetComponent<BoxCollider2D>().offset = new Vector2(-0.3f, 0.5f);
             }
             DeactivateEnemy();
         }

@@ -211,10 +211,9 @@ public class TurretScript : MonoBehaviour
 	void startWarning()
 	{
 		animationTimer = 1.5f;
-		// The += adds the base again plus the coefficient. Example: 1.5 + 1.5 + c gives 3 + c
-		// seconds before firing.
+		// The coefficient is added to the base: 1.5 + c seconds before firing.
 		if(GlobalGameSettings.SharedInstance.currentGameSeason == "russia" && GlobalGameSettings.SharedInstance.checkTrophyInSlots(13)){
-			animationTimer += animationTimer + GlobalGameSettings.SharedInstance.timeCameraReactionCoef;
+			animationTimer = animationTimer + GlobalGameSettings.SharedInstance.timeCameraReactionCoef;
 		}
 		currentAction = "warning";
 		isAnimation = true;
@@ -281,6 +280,7 @@ public class TurretScript : MonoBehaviour
 		enemyAnim.loop = true;
 		this.tag = prevTag;
 		this.name = prevName;
+		this.GetComponent<BoxCollider2D>().isTrigger = false;
 		sensor.enemyHere = false;
 	}
 	void backToWarning()

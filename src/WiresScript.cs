@@ -536,11 +536,14 @@ public class WiresScript : MonoBehaviour {
 		curPosX = 1;
 		curPosY = 7;
 		
-		// Wires start in the bottom row at columns 1, 3 and 5. Segment 8 is used as the start
-		// piece.
+		// Wires start in the bottom row at columns 1, 3 and 5, and easy mode leaves out column 3
+		// as constructWires does. Segment 8 is used as the start piece.
 		_wires[curPosY, curPosX].GetComponent<WireBlock>().setupBlock(8);
 		
-		_wires[7, 3].GetComponent<WireBlock>().setupBlock(8);
+		if (GlobalGameSettings.SharedInstance.skin13BuilderElectricEasy == false)
+		{
+			_wires[7, 3].GetComponent<WireBlock>().setupBlock(8);
+		}
 		_wires[7, 5].GetComponent<WireBlock>().setupBlock(8);
 		
 		curPosY--;
@@ -952,7 +955,7 @@ public class WiresScript : MonoBehaviour {
 			
 			if (curDir == 3)
 			{
-				if (circleCount > 1 || cx == 3 || cy == 5)
+				if (circleCount > 1 || cx == 3 || cx == 5)
 				{
 					return false;
 				}

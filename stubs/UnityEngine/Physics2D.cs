@@ -17,7 +17,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
+        public Vector2 offset { get; set; }
 
         public Rigidbody2D attachedRigidbody
         {

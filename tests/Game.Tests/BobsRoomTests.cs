@@ -277,6 +277,7 @@ public class BobsRoomTests : GameTest
         EngineHost.Step();
         Game.totalMoney = 700;
         Game.gadgetSlots[1] = 0;
+        LevelRig.Press(KeyCode.M);   // the editor's coin key gives nothing in the game
 
         EngineHost.TapObject("roomBackButton");
         Assert.Equal(map, EngineHost.LastLoadedScene);
@@ -472,7 +473,8 @@ public class BobsRoomTests : GameTest
     {
         Room("russia", gadgets: true);
         Game.firstOpenGadget[4] = 0;
-        Game.levels[3] = 1;
+        Game.levels[2] = Game.levels[3] = 2;
+        Game.levels[4] = 1;
         Game.totalMoney = 450;
         EngineHost.Step();
         Assert.Equal("Umbrella", Said("NewGadgetWindowText"));
@@ -484,6 +486,22 @@ public class BobsRoomTests : GameTest
         Assert.Equal(0, Game.gadgets[0]);
         Assert.Equal(450, Game.totalMoney);
         Assert.Equal(0, At("MoneyRewardPlate").position.y);
+    }
+
+    // Russia's gadgets 5 and 6 stay a teaser until the level that grants them (levels[4], levels[10]) is open.
+    [Theory]
+    [InlineData(5, 4)]
+    [InlineData(6, 10)]
+    public void RussiaTeasesAGadgetUntilTheLevelThatGrantsItIsOpen(int gadget, int level)
+    {
+        Room("russia", gadgets: true);
+        Game.firstOpenGadget[gadget - 1] = 0;
+        for (int i = 0; i < level; i++) Game.levels[i] = 2;
+        EngineHost.Step();
+        Assert.Equal("New Item", Said("GadgetTitleText" + gadget));
+        Assert.Equal(-60, At("buyGadget" + gadget).position.y);
+        Assert.Equal(0, Game.firstOpenGadget[gadget - 1]);
+        Assert.DoesNotContain(gadget, Game.gadgetSlots);
     }
 
     [Fact]

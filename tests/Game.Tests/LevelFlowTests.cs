@@ -39,10 +39,10 @@ public class LevelFlowTests : GameTest
         });
     }
 
-    // A padlock at Bob's start holding the side door "sidedoor1" (at x 3) shut.
+    // A padlock at Bob's start holding the side door "sidedoor1" (at x 3, under a parent away from the origin) shut.
     static GameObject Padlock(float x = 0)
     {
-        LevelRig.Obj("sidedoor1", 3, LevelRig.Floor).tag = "Sidedoor";
+        LevelRig.Child(LevelRig.Obj("sidedoors", 1, 0.5f), "sidedoor1", 2, LevelRig.Floor - 0.5f).tag = "Sidedoor";
         GameObject padlock = LevelRig.Trigger("padlock1", "Padlocks", x, LevelRig.Floor);
         padlock.AddComponent<SpriteRenderer>();
         padlock.AddComponent<PadScript>().doorName = "sidedoor1";
@@ -98,6 +98,7 @@ public class LevelFlowTests : GameTest
             LevelRig.Move(r.Target, 3.6f, LevelRig.Floor);
         });
         LevelRig.Seconds(1.2f);   // the level timer shows a second before the alert
+        Game.levelMoney = 7;
         OpenAlertDoor();
         float alertX = rig.Bob.transform.position.x;
         int alertTime = rig.Timer.getSeconds();
@@ -108,7 +109,7 @@ public class LevelFlowTests : GameTest
         LevelRig.Press(KeyCode.Alpha1);
         Assert.Equal(0, Game.gadgetSlots[0]);
         GameObject sidedoor = GameObject.Find("sidedoor1");
-        Assert.Equal(10, sidedoor.transform.position.y);
+        Assert.Equal(10, sidedoor.transform.localPosition.y);
         LevelRig.Seconds(0.5f);
         rig.PlaceBob(2.4f, LevelRig.Floor);
         LevelRig.Frames(3);
@@ -138,12 +139,14 @@ public class LevelFlowTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(alertX - 0.15f, rig.Bob.transform.position.x, 3);
         Assert.Equal(LevelRig.Floor, rig.Bob.transform.position.y, 3);
-        Assert.Equal(0, Game.levelMoney);
+        Assert.Equal(7, Game.levelMoney);
+        LevelRig.Seconds(0.3f);
+        Assert.Equal("digit7", GameObject.Find("mdc1").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(alertTime, rig.Timer.getSeconds());
         Assert.Equal(1, Game.gadgetSlots[0]);
         Assert.Equal("Money", rig.Stashes[0].tag);
         Assert.Equal("Padlocks", padlock.tag);
-        Assert.Equal(LevelRig.Floor, sidedoor.transform.position.y, 3);
+        Assert.Equal(new Vector3(3, LevelRig.Floor, 0), sidedoor.transform.position);
         Assert.True(rig.Target.gameObject.activeSelf);
         Assert.Equal("Targets", rig.Target.tag);
         Assert.Null(GameObject.Find("FlyTrophy"));

@@ -175,11 +175,13 @@ public class LevelThreatTests : GameTest
         Assert.Equal(0, Game.gadgetSlots[0]);
     }
 
-    [Fact]
-    public void GuardThatLosesSightCalmsDownAndResumesFromTheBarWhenHeSeesBobAgain()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void GuardThatLosesSightCalmsDownAndResumesFromTheBarWhenHeSeesBobAgain(bool trophy12)
     {
         EnemyScript guard = null;
-        Level(r => guard = Guard("Security1", Security, 3, Sensor(2.5f, 4), "left"));
+        Level(r => { if (trophy12) Game.trophySlots[0] = 12; guard = Guard("Security1", Security, 3, Sensor(2.5f, 4), "left"); }, trophy12 ? "Russia2" : "France1");
         LevelRig.Hold(KeyCode.RightArrow, 0.3f);
         Assert.Equal("warning", guard.currentAction);
         LevelRig.Seconds(0.7f);
@@ -191,6 +193,9 @@ public class LevelThreatTests : GameTest
         LevelRig.Hold(KeyCode.RightArrow, 0.4f);
         Assert.Equal("warning", guard.currentAction);
         LevelRig.Seconds(1.2f);
+        // Russia's trophy 12 stretches the resumed warning as it does a fresh one.
+        Assert.Equal(!trophy12, Over);
+        LevelRig.Seconds(0.3f);
         Assert.True(Over);
         Assert.Equal("alert", guard.currentAction);
     }
@@ -320,6 +325,30 @@ public class LevelThreatTests : GameTest
         Assert.Equal(F, rig.Bob.transform.position.y, 3);
     }
 
+    // Rewind runs time at 1.1: a knockout under way still ends, and a guard already standing keeps his way.
+    [Fact]
+    public void WhileTimeRunsFastAFallingAmbalStillGoesDownAndAStandingOneKeepsHisWay()
+    {
+        AmbalScript falling = null, standing = null;
+        Level(r =>
+        {
+            falling = Enemy<AmbalScript>("Ambal1", "Enemies", 1.2f, Sensor(3.2f, 4), "right");
+            standing = Enemy<AmbalScript>("Ambal2", "Enemies", -3, Sensor(-3, 1, "Sensor2"), "left");
+            foreach (AmbalScript a in new[] { falling, standing }) { a.enemyType = AmbalScript.ComponentType.Security; a.leftEnd = -4; a.rightEnd = 4; }
+        });
+        LevelRig.Seconds(2.05f);
+        WalkUntil(KeyCode.RightArrow, () => falling.name == "Body");
+        Assert.Equal("kicking", falling.currentAction);
+
+        Time.timeScale = 1.1f;
+        LevelRig.Frames(1);
+        string way = standing.direction;
+        LevelRig.Frames(1);
+        Assert.Equal(way, standing.direction);
+        LevelRig.Seconds(1);
+        Assert.Equal("kicked", falling.currentAction);
+    }
+
     // ---- J27 mummy ----
 
     static MummyScript Mummy(float x, EnemiesSensorScript sensor, string direction)
@@ -346,13 +375,20 @@ public class LevelThreatTests : GameTest
         Assert.True(mummy.transform.position.x - Bob.transform.position.x < 0.7f);
     }
 
-    [Fact]
-    public void MummyKickedFromBehindStaysDownForAWhileThenGetsUp()
+    // A mummy walking away from Bob, kicked from behind.
+    MummyScript KickAMummyFromBehind()
     {
         MummyScript mummy = null;
         Level(r => mummy = Mummy(1.2f, Sensor(2.5f, 4), "right"));
         LevelRig.Seconds(2.05f);
-        WalkUntil(KeyCode.RightArrow, () => Bob.currentAction == "bobKick");
+        WalkUntil(KeyCode.RightArrow, () => mummy.currentAction == "kicked");
+        return mummy;
+    }
+
+    [Fact]
+    public void MummyKickedFromBehindStaysDownForAWhileThenGetsUp()
+    {
+        MummyScript mummy = KickAMummyFromBehind();
         LevelRig.Hold(KeyCode.LeftArrow, 1.5f);
         Assert.Equal("kicked", mummy.currentAction);
         Assert.Equal("Untagged", mummy.tag);
@@ -363,6 +399,15 @@ public class LevelThreatTests : GameTest
         LevelRig.Seconds(2);
         Assert.Equal("stay", mummy.currentAction);
         Assert.False(Over);
+    }
+
+    [Fact]
+    public void MummyLyingKickedWhileTimeRunsFastStillGetsUpAsAnEnemy()
+    {
+        MummyScript mummy = KickAMummyFromBehind();
+        Time.timeScale = 1.1f;
+        LevelRig.Seconds(3);
+        Assert.Equal("Enemies", mummy.tag);
     }
 
     // ---- J28 scientist ----
@@ -409,6 +454,31 @@ public class LevelThreatTests : GameTest
         Assert.False(Over);
     }
 
+    // Shocked before the alert, he falls with his collider toward the side he faces and is still down after the
+    // rewind (which runs time at 1.1 and does not revive what fell before the alert).
+    [Fact]
+    public void ScientistShockedBeforeTheAlertFallsOnHisSideAndStaysDownThroughTheRewind()
+    {
+        Gadget(6);
+        ScientistScript scientist = null;
+        rig = LevelFlowTests.AlertLevel(r => { scientist = Scientist(1.8f, Sensor(2.5f, 4), "right"); scientist.rightEnd = 10; });
+        LevelRig.Seconds(2.05f);
+        LevelRig.Hold(KeyCode.RightArrow, 0.5f);
+        LevelRig.Press(KeyCode.Alpha1);
+        LevelRig.Seconds(1.4f);
+        Assert.Equal("kicked_after_shock", scientist.currentAction);
+        Assert.Equal(new Vector2(0.3f, 0.5f), scientist.GetComponent<BoxCollider2D>().offset);
+
+        WalkUntil(KeyCode.LeftArrow, () => Bob.transform.position.x < 0.1f);
+        LevelFlowTests.OpenAlertDoor();
+        LevelFlowTests.Capture();
+        EngineHost.TapObject("rewindStart");
+        Assert.True(EngineHost.RunUntil(() => !Bob.rewind, 2));
+        LevelRig.Seconds(2.5f);
+        Assert.Equal("kicked_after_shock", scientist.currentAction);
+        Assert.Equal("Body", scientist.name);
+    }
+
     // ---- J29 patrol robot, J30 Japan robot ----
 
     [Fact]
@@ -453,6 +523,31 @@ public class LevelThreatTests : GameTest
 
         Assert.True(EngineHost.RunUntil(() => Over, 4));
         Assert.True(robot.transform.position.x - Bob.transform.position.x < 0.7f);
+    }
+
+    // Out of sight mid-warning it falls back to yellow instead of standing at once; a new sighting gets the full
+    // 0.6 s warning again.
+    [Fact]
+    public void JapanRobotThatLosesBobMidWarningBacksOffAndASecondSightingGetsTheFullWarning()
+    {
+        JRobotScript robot = null;
+        Level(r => robot = JRobot(3.5f, Sensor(2.5f, 4)), "Japan1");
+        rig.PlaceBob(1.5f, F);
+        LevelRig.Frames(3);
+        Assert.Equal("warning", robot.currentAction);
+        LevelRig.Seconds(0.2f);
+        rig.PlaceBob(-2, F);
+        LevelRig.Frames(3);
+        Assert.Equal("backFromYellow", robot.currentAction);
+
+        LevelRig.Seconds(0.3f);
+        rig.PlaceBob(1.5f, F);
+        LevelRig.Frames(3);
+        Assert.Equal("warning", robot.currentAction);
+        LevelRig.Seconds(0.45f);
+        Assert.Equal("warning", robot.currentAction);
+        LevelRig.Seconds(0.2f);
+        Assert.Equal("run", robot.currentAction);
     }
 
     [Fact]
@@ -705,8 +800,8 @@ public class LevelThreatTests : GameTest
         return lift;
     }
 
-    [Fact]
-    public void DetectiveRidesUpInTheLiftBobTookAfterTheAlertAndCatchesHim()
+    // Bob opens the alert door and rides the lift up; the detective, due in a second, is to follow him.
+    void BobTakesTheLiftAfterTheAlert()
     {
         Level(r =>
         {
@@ -728,10 +823,33 @@ public class LevelThreatTests : GameTest
         LevelRig.Seconds(4.5f);
         Assert.True(Bob.transform.position.y > F + 1);
         Assert.Equal(new[] { "liftA" }, rig.Detective.checkPoints);
+    }
 
+    [Fact]
+    public void DetectiveRidesUpInTheLiftBobTookAfterTheAlertAndCatchesHim()
+    {
+        BobTakesTheLiftAfterTheAlert();
         Assert.True(EngineHost.RunUntil(() => Over, 12));
         Assert.True(rig.Detective.transform.position.y > F + 1);
         Assert.True(Bob.detectiveCatch);
+    }
+
+    // A restart (the rewind's) while he rides the lift calls the ride off: he waits above the level, free to fall,
+    // and no lift logic moves him.
+    [Fact]
+    public void DetectiveRestartedWhileRidingTheLiftWaitsAboveTheLevelReadyToFall()
+    {
+        BobTakesTheLiftAfterTheAlert();
+        Rigidbody2D body = rig.Detective.GetComponent<Rigidbody2D>();
+        Assert.True(EngineHost.RunUntil(() => rig.Detective.currentAction == "elevating", 12));
+        Assert.True(body.isKinematic);
+
+        rig.Detective.restartDetective();
+        LevelRig.Seconds(3);
+        Assert.Equal("hide", rig.Detective.currentAction);
+        Assert.Equal(20, rig.Detective.transform.position.y, 3);
+        Assert.Equal(new Vector3(0, 10, 0), GameObject.Find("detectiveShadow").transform.position);
+        Assert.False(body.isKinematic);
     }
 
     [Fact]

@@ -265,12 +265,14 @@ public class ResultsScreensTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void AnAdFreePlayerIsNotTrackedAndAMutedOneStaysSilentThroughTheHop()
+    public void AnAdFreePlayerSeesNoBannerIsNotTrackedAndAMutedOneStaysSilentThroughTheHop()
     {
         Game.adsFree = 1;
         PlayerPrefs.SetInt("muteAudio", 1);
+        Evvanor.Instance.RequestBannerAd(EvvanorUnityImplementationBase.BannerPosition.BOTTOM, EvvanorUnityImplementationBase.BannerAdSize.SMART_BANNER);
         Open("LevelCompleteAds", BuildAds);
         Assert.Equal("LevelComplete", EngineHost.LastLoadedScene);
+        Assert.False(EvvanorNative.BannerVisible);
         Assert.Empty(EvvanorNative.TrackedEvents);
         Assert.Equal(0, AudioListener.volume);
     }
