@@ -834,8 +834,8 @@ public class LevelThreatTests : GameTest
         Assert.True(Bob.detectiveCatch);
     }
 
-    // A restart (the rewind's) while he rides the lift calls the ride off: he waits above the level, free to fall,
-    // and no lift logic moves him.
+    // A rewind while he rides the lift restarts him with the ride called off: he waits above the level, free to
+    // fall, and no lift logic moves him.
     [Fact]
     public void DetectiveRestartedWhileRidingTheLiftWaitsAboveTheLevelReadyToFall()
     {
@@ -844,7 +844,7 @@ public class LevelThreatTests : GameTest
         Assert.True(EngineHost.RunUntil(() => rig.Detective.currentAction == "elevating", 12));
         Assert.True(body.isKinematic);
 
-        rig.Detective.restartDetective();
+        Bob.startRewind();
         LevelRig.Seconds(3);
         Assert.Equal("hide", rig.Detective.currentAction);
         Assert.Equal(20, rig.Detective.transform.position.y, 3);
