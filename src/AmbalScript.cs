@@ -551,7 +551,7 @@ public class AmbalScript : MonoBehaviour
 				}
 				
 				shockSprite.sortingLayerName = "foreground";
-				alertSprite.sortingOrder = 0;
+				shockSprite.sortingOrder = 0;
 				enemySprite.sortingLayerName = "Default";
 				enemySprite.sortingOrder = -10;
 				alertSprite.sortingLayerName = "Default";
@@ -569,7 +569,7 @@ public class AmbalScript : MonoBehaviour
 				}
 				
 				shockSprite.sortingLayerName = "foreground";
-				alertSprite.sortingOrder = 0;
+				shockSprite.sortingOrder = 0;
 				enemySprite.sortingLayerName = "Default";
 				enemySprite.sortingOrder = -10;
 				alertSprite.sortingLayerName = "Default";

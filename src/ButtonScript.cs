@@ -40,6 +40,8 @@ public class ButtonScript : MonoBehaviour {
 	
 	public bool notClickable = false;
 	
+	private bool pressedOnButton = false;
+	
 	// Use this for initialization
 	void Start () 
 	{
@@ -207,6 +209,7 @@ public class ButtonScript : MonoBehaviour {
 			if ((HasInput()) && (hit.collider != null) && (hit.collider.name == buttonName.name))
 			{	
 				playClick();
+				pressedOnButton = true;
 				if(changeSprites)
 				{
 					buttonSprite.sprite = buttonPutonDownSprite;
@@ -219,6 +222,7 @@ public class ButtonScript : MonoBehaviour {
 			// Release resets the sprite even when the press began off this button.
 			if(InputReleased())
 			{
+				pressedOnButton = false;
 				if(changeSprites)
 				{
 					buttonSprite.sprite = buttonPutonUpSprite;
@@ -250,7 +254,11 @@ public class ButtonScript : MonoBehaviour {
 			buttonUpSprite = tempButtonUp;
 			buttonDownSprite = tempButtonDown;
 		}
-		buttonSprite.sprite = buttonUpSprite;
+		// A button held down keeps its down sprite until the release.
+		if(!pressedOnButton)
+		{
+			buttonSprite.sprite = buttonUpSprite;
+		}
 	}
 	
 	/// <summary>
@@ -259,6 +267,11 @@ public class ButtonScript : MonoBehaviour {
 	public void changeSpritesManual(bool cs, bool pressed = false)
 	{
 		changeSprites = cs;
+		// A button held down keeps its down sprite until the release.
+		if(!pressed && pressedOnButton)
+		{
+			return;
+		}
 		if(!pressed)
 		{
 			if(changeSprites)

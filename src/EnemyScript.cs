@@ -627,7 +627,7 @@ public class EnemyScript : MonoBehaviour
 					this.shockAnim.skeleton.FlipX = true;
 				}
 				this.shockSprite.sortingLayerName = "foreground";
-				this.alertSprite.sortingOrder = 0;
+				this.shockSprite.sortingOrder = 0;
 				this.enemySprite.sortingLayerName = "Default";
 				this.enemySprite.sortingOrder = -10;
 				this.alertSprite.sortingLayerName = "Default";
@@ -648,7 +648,7 @@ public class EnemyScript : MonoBehaviour
 				this.shockAnim.skeleton.FlipX = true;
 			}
 			this.shockSprite.sortingLayerName = "foreground";
-			this.alertSprite.sortingOrder = 0;
+			this.shockSprite.sortingOrder = 0;
 			this.enemySprite.sortingLayerName = "Default";
 			this.enemySprite.sortingOrder = -10;
 			this.alertSprite.sortingLayerName = "Default";

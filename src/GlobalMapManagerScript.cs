@@ -111,7 +111,7 @@ public class GlobalMapManagerScript : MonoBehaviour {
 		inputPos.z=0f;
 
 		//Define the game objects from tap
-		hit=Physics2D.Raycast(inputPos,new Vector2(0f,0f),1.5f,-1);
+		hit=Physics2D.Raycast(inputPos,new Vector2(0f,0f),1.5f,mask);
 
 		//Прибавление цвета отображения комикса
 		if (startShowComix) {

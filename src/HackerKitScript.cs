@@ -596,8 +596,9 @@ public class HackerKitScript : MonoBehaviour
 						}
 					}
 				}
-				if(markersPosX[v] == idx){
+				if(markersPosY[v] == idy){
 					
+					lineX = markersPosX[v];
 					string direction1;
 					if(markersPosX[v] < idx){
 						direction1 = "right";
@@ -613,9 +614,9 @@ public class HackerKitScript : MonoBehaviour
 						}
 					}
 				}
-				if(markersPosY[v] == idy){
+				if(markersPosX[v] == idx){
 					
-					
+					lineY = markersPosY[v];
 					string direction2;
 					if(markersPosY[v] < idy){
 						direction2 = "up";

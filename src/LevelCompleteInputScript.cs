@@ -80,7 +80,7 @@ public class LevelCompleteInputScript : MonoBehaviour
 		this.inputPos = this.guiCamera.ScreenToWorldPoint(this.mousePos);
 		this.inputPos.z = 0f;
 		// A zero direction makes the cast return the collider under the tap point.
-		this.hit = Physics2D.Raycast(this.inputPos, new Vector2(0f, 0f), 1.5f, -1);
+		this.hit = Physics2D.Raycast(this.inputPos, new Vector2(0f, 0f), 1.5f, this.mask);
 		if (this.HasInput() && this.hit.collider != null && this.hit.collider.name == "nextButton")
 		{
 			this.nextButtonAction();

@@ -127,9 +127,8 @@ public class LevelFailInputScript : MonoBehaviour
 		this.mousePos = this.GetInputPosition();
 		this.inputPos = this.guiCamera.ScreenToWorldPoint(this.mousePos);
 		this.inputPos.z = 0f;
-		// A zero direction makes the cast a point test that hits only colliders under the tap. The
-		// -1 mask covers all layers.
-		this.hit = Physics2D.Raycast(this.inputPos, new Vector2(0f, 0f), 1.5f, -1);
+		// A zero direction makes the cast a point test that hits only colliders under the tap.
+		this.hit = Physics2D.Raycast(this.inputPos, new Vector2(0f, 0f), 1.5f, this.mask);
 		// GetMouseButtonDown is true only on the press frame, so holding does not repeat an
 		// action.
 		if (this.HasInput() && this.hit.collider != null)
@@ -147,10 +146,11 @@ public class LevelFailInputScript : MonoBehaviour
 				// This button is not blocked by the flag.
 				Application.LoadLevelAsync("BobsRoomRussia");
 			}
-			if (this.hit.collider.name == "nextButton" && !this.recomended_window_show)
+			if (this.hit.collider.name == "nextButton" && !this.recomended_window_show && !this.loading)
 			{
-				// Buttons are hidden by zero alpha, but their colliders stay, so taps during the
-				// async load still hit them.
+				// Buttons are hidden by zero alpha, but their colliders stay, so the flag makes
+				// taps during the async load do nothing.
+				this.loading = true;
 				GameObject.Find("failBackground").GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 1f);
 				GameObject.Find("restartButton").GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
 				GameObject.Find("nextButton").GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
@@ -158,8 +158,9 @@ public class LevelFailInputScript : MonoBehaviour
 				this.LoadingBackground.color = Color.black;
 				this.nextScreen();
 			}
-			if (this.hit.collider.name == "restartButton" && !this.recomended_window_show)
+			if (this.hit.collider.name == "restartButton" && !this.recomended_window_show && !this.loading)
 			{
+				this.loading = true;
 				// Volume is restored to 1 before the click unless the player has muted audio.
 				if (PlayerPrefs.GetInt("muteAudio", 0) == 0)
 				{
@@ -261,6 +262,8 @@ public class LevelFailInputScript : MonoBehaviour
 	private Transform recomendedGadgets;
 
 	private bool recomended_window_show;
+
+	private bool loading;
 
 	public LayerMask mask = -1;
 

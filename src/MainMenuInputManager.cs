@@ -99,7 +99,7 @@ public class MainMenuInputManager : MonoBehaviour
 
         // A zero direction makes this ray act as a point test. Whatever collider lies under the
         // pointer is hit, or none.
-        hit = Physics2D.Raycast(inputPos, new Vector2(0,0), 1.5f, -1);
+        hit = Physics2D.Raycast(inputPos, new Vector2(0,0), 1.5f, mask);
 
         if (startShowComix) {
             

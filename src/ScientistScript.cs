@@ -526,7 +526,7 @@ public class ScientistScript : MonoBehaviour
         else
         {
             shockSprite.sortingLayerName = "foreground";
-            alertSprite.sortingOrder = 0;
+            shockSprite.sortingOrder = 0;
             enemySprite.sortingLayerName = "Default";
             enemySprite.sortingOrder = -10;
             alertSprite.sortingLayerName = "Default";

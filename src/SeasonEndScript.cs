@@ -22,6 +22,7 @@ public class SeasonEndScript : MonoBehaviour
 	private bool startShowComix = false;
 	private bool showSeason = false;
 	private bool startShowSeason = false;
+	private bool loading = false;
 	/// <summary>
 	/// Added per frame, so the fade depends on frame rate. From black, 100 frames reach full
 	/// brightness.
@@ -67,7 +68,7 @@ public class SeasonEndScript : MonoBehaviour
 		
 		inputPos.z = 0;
 		
-		hit = Physics2D.Raycast(inputPos, new Vector2(0,0), 1.5f, -1);
+		hit = Physics2D.Raycast(inputPos, new Vector2(0,0), 1.5f, mask);
 		
 		if (startShowComix)
 		{
@@ -112,6 +113,7 @@ public class SeasonEndScript : MonoBehaviour
 					seasonBackground2.color = new Color(0,0,0);
 
 					Application.LoadLevelAsync("GlobalMap");
+					loading = true;
 					Destroy(hit.collider.gameObject);
 				}
 			}
@@ -129,10 +131,11 @@ public class SeasonEndScript : MonoBehaviour
 		}
 		
 		// Loading is triggered on release so that the press which revealed the second picture does
-		// not also leave it. showSeason only becomes true once its fade has finished.
+		// not also leave it. showSeason only becomes true once its fade has finished. A load that
+		// has already started, from skip or an earlier release, is not started again.
 		if (InputReleased())
 		{
-			if (showSeason)
+			if (showSeason && !loading)
 			{
 				LoadingText.text = "Loading...";
 				
@@ -141,6 +144,7 @@ public class SeasonEndScript : MonoBehaviour
 				
 				startShowComix = false;
 				Application.LoadLevelAsync("GlobalMap");
+				loading = true;
 			}
 		}
 	}
