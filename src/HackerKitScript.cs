@@ -585,6 +585,8 @@ public class HackerKitScript : MonoBehaviour
 			// or when a block lies on the line between them, since the marker could then reach or
 			// miss the target in a way the path does not intend.
 			for(int v = 1; v < k; v++){
+				lineX = markersPosX[v];
+				lineY = markersPosY[v];
 				if(v < 3){
 					if(markersPosX[v] == idx || markersPosY[v] == idy){
 						regenerate = true;
@@ -598,7 +600,6 @@ public class HackerKitScript : MonoBehaviour
 				}
 				if(markersPosY[v] == idy){
 					
-					lineX = markersPosX[v];
 					string direction1;
 					if(markersPosX[v] < idx){
 						direction1 = "right";
@@ -616,7 +617,7 @@ public class HackerKitScript : MonoBehaviour
 				}
 				if(markersPosX[v] == idx){
 					
-					lineY = markersPosY[v];
+					
 					string direction2;
 					if(markersPosY[v] < idy){
 						direction2 = "up";
@@ -633,8 +634,6 @@ public class HackerKitScript : MonoBehaviour
 					}
 				}
 				if(regenerate){break;}
-				lineX = markersPosX[v];
-				lineY = markersPosY[v];
 			}
 		}
 		
