@@ -418,10 +418,10 @@ public class AmbalScript : MonoBehaviour
 		enemyAnim.loop = false;
 		currentAction = "warning";
 		enemyAnim.AnimationName = "anim_attention_yellow";
-		// TimerPercent is the share of the 0.48 climb still left: a mask at 0.94 gives
+		// timerPercent is the share of the 0.48 climb still left: a mask at 0.94 gives
 		// (1.18-0.94)*100/0.48 = 50, so the warning resumes with half its full time instead of
 		// starting over.
-		float TimerPercent = ((1.18f - warningMask.localPosition.y)*100f)/0.48f;//	*100 / затраченное_время
+		float timerPercent = ((1.18f - warningMask.localPosition.y)*100f)/0.48f;//	*100 / затраченное_время
 		if (GlobalGameSettings.SharedInstance.skin4SpyTimeReaction){
 			animationTimer = 1.5f + (1f + 0.5f)*GlobalGameSettings.SharedInstance.timeReactionCoef;
 		}
@@ -434,7 +434,7 @@ public class AmbalScript : MonoBehaviour
 		}
 		// Only the remaining share of the full reaction time is used, and the mask climbs the rest
 		// of the way over it, so the alert fires when the mask reaches the top.
-		animationTimer = TimerPercent*animationTimer/100f;
+		animationTimer = timerPercent*animationTimer/100f;
 		warningMaskSpeed = (1.18f - warningMask.localPosition.y)/((animationTimer)/Time.deltaTime);
 		isAnimation = true;
 

@@ -500,7 +500,7 @@ public class EnemyScript : MonoBehaviour
 		this.enemyAnim.AnimationName = "anim_attention_yellow";
 		// Share, as a percentage, of the 0.48 mask travel still left. Resuming from y = 0.94 gives
 		// (1.18 - 0.94) * 100 / 0.48 = 50, so only half of the full timer remains.
-		float num = (1.18f - this.warningMask.localPosition.y) * 100f / 0.48f;
+		float timerPercent = (1.18f - this.warningMask.localPosition.y) * 100f / 0.48f;
 		if (GlobalGameSettings.SharedInstance.skin4SpyTimeReaction)
 		{
 			this.animationTimer = 1.5f + 1.5f * GlobalGameSettings.SharedInstance.timeReactionCoef;
@@ -515,7 +515,7 @@ public class EnemyScript : MonoBehaviour
 		}
 		// Scales the full reaction time by the share left, and the mask climbs the rest of the way
 		// over it, so the alarm fires when the mask reaches the top again.
-		this.animationTimer = num * this.animationTimer / 100f;
+		this.animationTimer = timerPercent * this.animationTimer / 100f;
 		this.warningMaskSpeed = (1.18f - this.warningMask.localPosition.y) / (this.animationTimer / Time.deltaTime);
 		this.isAnimation = true;
 		base.GetComponent<AudioSource>().PlayOneShot(this.angrySound);
@@ -918,8 +918,8 @@ public class EnemyScript : MonoBehaviour
 		this.sensor.ClearEnemyWalk();
 		if (GlobalGameSettings.SharedInstance.skin14DragonMummyOut)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("FlyMoney"), new Vector3(base.transform.position.x, base.transform.position.y + 0.7f, 0f), base.transform.rotation) as GameObject;
-			gameObject.GetComponent<FlyMoneyScript>().setMoney(GlobalGameSettings.SharedInstance.moneyInStashes_onLevel, false);
+			GameObject flyMoney = UnityEngine.Object.Instantiate(Resources.Load("FlyMoney"), new Vector3(base.transform.position.x, base.transform.position.y + 0.7f, 0f), base.transform.rotation) as GameObject;
+			flyMoney.GetComponent<FlyMoneyScript>().setMoney(GlobalGameSettings.SharedInstance.moneyInStashes_onLevel, false);
 		}
 	}
 

@@ -142,9 +142,9 @@ public class IngameGadgetTopScript : MonoBehaviour
 		}
 		else if (GlobalGameSettings.SharedInstance.gadgetSlots[0] > 0)
 		{
-			int num = GlobalGameSettings.SharedInstance.gadgetSlots[0];
+			int replacedGadget = GlobalGameSettings.SharedInstance.gadgetSlots[0];
 			GlobalGameSettings.SharedInstance.gadgetSlots[0] = 0;
-			GlobalGameSettings.SharedInstance.gadgets[num - 1] = 1;
+			GlobalGameSettings.SharedInstance.gadgets[replacedGadget - 1] = 1;
 			GlobalGameSettings.SharedInstance.gadgetSlots[0] = gadgetNumber;
 			GlobalGameSettings.SharedInstance.gadgets[gadgetNumber - 1] = 0;
 		}

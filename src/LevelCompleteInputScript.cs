@@ -93,8 +93,8 @@ public class LevelCompleteInputScript : MonoBehaviour
 		{
 			this.currentScreen = "scores";
 			// Only the skip path asks TVScore to show the total.
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("TVScore"), new Vector3(-0.35f, 1.3f, 0f), base.transform.rotation) as GameObject;
-			gameObject.GetComponent<TVScoreScript>().showTotal = true;
+			GameObject tvScore = UnityEngine.Object.Instantiate(Resources.Load("TVScore"), new Vector3(-0.35f, 1.3f, 0f), base.transform.rotation) as GameObject;
+			tvScore.GetComponent<TVScoreScript>().showTotal = true;
 			UnityEngine.Object.Destroy(GameObject.Find("StolenTrophy"));
 			UnityEngine.Object.Destroy(GameObject.Find("TVDictor"));
 		}

@@ -36,7 +36,7 @@ public class LevelFailInputScript : MonoBehaviour
 		this.LoadingText = GameObject.Find("LoadingText").GetComponent<Text>();
 		this.LoadingBackground = GameObject.Find("LoadingBackground").GetComponent<Image>();
 		// A full stash (ratio 1) reports progress 0.5.
-		float num = (float)GlobalGameSettings.SharedInstance.current_hidden_stash / GlobalGameSettings.SharedInstance.hidden_stash * 0.5f;
+		float progress = (float)GlobalGameSettings.SharedInstance.current_hidden_stash / GlobalGameSettings.SharedInstance.hidden_stash * 0.5f;
 		this.recomended_gadget1 = GameObject.Find("recomendedGadgets_1").GetComponent<SpriteRenderer>();
 		this.recomended_gadget2 = GameObject.Find("recomendedGadgets_2").GetComponent<SpriteRenderer>();
 		this.recomended_gadget3 = GameObject.Find("recomendedGadgets_3").GetComponent<SpriteRenderer>();
@@ -54,7 +54,7 @@ public class LevelFailInputScript : MonoBehaviour
 			},
 			{
 				"progress",
-				num
+				progress
 			}
 		});
 		// Only Russia levels 7, 8, 9, 11, 12 and 13 get a recommendation, so
@@ -174,22 +174,22 @@ public class LevelFailInputScript : MonoBehaviour
 				this.LoadingBackground.color = Color.black;
 				// The scene name is the region prefix plus the level number, such as "Russia7" for
 				// Russia level 7.
-				string text = "";
+				string sceneName = "";
 				if (GlobalGameSettings.SharedInstance.currentGameSeason == "france")
 				{
-					text = "France" + GlobalGameSettings.SharedInstance.currentLevelNumber;
+					sceneName = "France" + GlobalGameSettings.SharedInstance.currentLevelNumber;
 				}
 				if (GlobalGameSettings.SharedInstance.currentGameSeason == "russia")
 				{
-					text = "Russia" + GlobalGameSettings.SharedInstance.currentLevelNumber;
+					sceneName = "Russia" + GlobalGameSettings.SharedInstance.currentLevelNumber;
 				}
 				if (GlobalGameSettings.SharedInstance.currentGameSeason == "japan")
 				{
-					text = "Japan" + GlobalGameSettings.SharedInstance.currentLevelNumber;
+					sceneName = "Japan" + GlobalGameSettings.SharedInstance.currentLevelNumber;
 				}
-				Application.LoadLevelAsync(text);
+				Application.LoadLevelAsync(sceneName);
 				// The restart counts as a new level start for Evvanor.
-				ObviVo.Unity.Base.Implementations.Tracking.EvvanorTracking.LevelStart(text).Track();
+				ObviVo.Unity.Base.Implementations.Tracking.EvvanorTracking.LevelStart(sceneName).Track();
 			}
 		}
 	}

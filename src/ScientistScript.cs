@@ -457,7 +457,7 @@ public class ScientistScript : MonoBehaviour
         // with y at 0.94 this gives 0.24 * 100 / 0.48 = 50, so the timer below becomes half of 1.4
         // s, which is 0.7 s. The alert then finishes from where the bar stopped instead of
         // starting over.
-        float newValue = (1.18f - warningMask.localPosition.y) * 100 / 0.48f;
+        float timerPercent = (1.18f - warningMask.localPosition.y) * 100 / 0.48f;
         if (GlobalGameSettings.SharedInstance.skin4SpyTimeReaction)
         {
             animationTimer = 1.4f + 1.4f * GlobalGameSettings.SharedInstance.timeReactionCoef;
@@ -471,7 +471,7 @@ public class ScientistScript : MonoBehaviour
         }
         // Scales the full alert time by the percent left, so a re-alert near the top of the bar
         // reaches "run" almost at once; the mask climbs the rest of the way over that time.
-        animationTimer = newValue * animationTimer / 100;
+        animationTimer = timerPercent * animationTimer / 100;
         warningMaskSpeed = (1.18f - warningMask.localPosition.y) / (animationTimer / Time.deltaTime);
         isAnimation = true;
         GetComponent<AudioSource>().PlayOneShot(angrySound);
@@ -750,8 +750,8 @@ public class ScientistScript : MonoBehaviour
         sensor.ClearEnemyWalk();
         if(GlobalGameSettings.SharedInstance.skin14DragonMummyOut) {
             Vector3 pos1 = new Vector3(this.transform.position.x, this.transform.position.y + 0.7f, 0);
-            GameObject flym = GameObject.Instantiate(Resources.Load("FlyMoney"), pos1, this.transform.rotation) as GameObject;
-            flym.GetComponent<FlyMoneyScript>().setMoney(GlobalGameSettings.SharedInstance.moneyInStashes_onLevel, false);
+            GameObject flyMoney = GameObject.Instantiate(Resources.Load("FlyMoney"), pos1, this.transform.rotation) as GameObject;
+            flyMoney.GetComponent<FlyMoneyScript>().setMoney(GlobalGameSettings.SharedInstance.moneyInStashes_onLevel, false);
         }
     }
 
