@@ -947,8 +947,7 @@ public class BobScript : MonoBehaviour
                 
                 cameraNearBob = null;
                 cameraTipHide();
-                string inName = objectNearBob.GetComponent<StairsScript>().exitStair.name;
-                stairNameGoIn = inName;
+                stairNameGoIn = objectNearBob.GetComponent<StairsScript>().exitStair.name;
                 bobInShadow = false;
                 body.simulated = true;
                 stairGoIn.setBusy(true);
@@ -991,8 +990,7 @@ public class BobScript : MonoBehaviour
             {
                 bobInShadow = false;
                 body.simulated = true;
-                string str2 = objectNearBob.name;
-                elevatorNameGoIn = str2;
+                elevatorNameGoIn = objectNearBob.name;
                 liftGoIn.setBusy("bob");
                 upKey = false;
                 isBusy = true;

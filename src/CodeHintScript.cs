@@ -98,7 +98,7 @@ public class CodeHintScript : MonoBehaviour
     private void ActivateHint()
     {
         adWindow.SetActive(false);
-        noteHint = Instantiate(noteHintPrefab, notePos, Quaternion.identity) as GameObject;
+        noteHint = Instantiate(noteHintPrefab, notePos, Quaternion.identity);
         noteHint.transform.SetParent(null);
         noteHint.name = "NoteHint";
         noteHint.GetComponentInChildren<TextMesh>().text = "" + GetComponent<CodePanelScript>().door_code;

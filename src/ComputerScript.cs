@@ -205,7 +205,7 @@ public class ComputerScript : MonoBehaviour {
         {
             if (qElements == 1)
             {
-                int n = (int)Random.Range(0, textElements.Count);
+                int n = Random.Range(0, textElements.Count);
                 tempTextElements.Add(textElements[n]);
                 tempPictureIndexs.Add(pictureIndexs[n]);
                 GameObject.Find("elementText1").GetComponent<Text>().text = textElements[n];
@@ -220,14 +220,14 @@ public class ComputerScript : MonoBehaviour {
             }
             if (qElements == 2)
             {
-                int n = (int)Random.Range(0, textElements.Count);
+                int n = Random.Range(0, textElements.Count);
                 tempTextElements.Add(textElements[n]);
                 tempPictureIndexs.Add(pictureIndexs[n]);
                 GameObject.Find("elementText1").GetComponent<Text>().text = textElements[n];
                 textElements.RemoveAt(n);
                 pictureIndexs.RemoveAt(n);
 
-                n = (int)Random.Range(0, textElements.Count);
+                n = Random.Range(0, textElements.Count);
                 tempTextElements.Add(textElements[n]);
                 tempPictureIndexs.Add(pictureIndexs[n]);
                 GameObject.Find("elementText2").GetComponent<Text>().text = textElements[n];
@@ -335,7 +335,7 @@ public class ComputerScript : MonoBehaviour {
         int i = 1;
         for (int k = qElem; k > 0; k--)
         {
-            n = (int)Random.Range(0, textElements.Count);
+            n = Random.Range(0, textElements.Count);
             tempTextElements.Add(textElements[n]);
             tempPictureIndexs.Add(pictureIndexs[n]);
             GameObject.Find("elementText" + i).GetComponent<Text>().text = textElements[n];
@@ -346,7 +346,7 @@ public class ComputerScript : MonoBehaviour {
         // The int overload of Random.Range leaves out its upper bound, so n runs from 2 to qElem-1
         // and the reminder falls on row 3 or later, never the last row. For qElem 3 that is always
         // row 3 (n 2); n never exceeds 7, so the clamp to 8 is never reached.
-        n = (int)Random.Range(2, qElem);
+        n = Random.Range(2, qElem);
         if (n > 8)
         {
             n = 8;

@@ -65,12 +65,12 @@ public class CostumeCounterPrice : MonoBehaviour
 
         // Splits score into six base-10 digits, e.g. 12345 gives 0,1,2,3,4,5; score must be
         // 0..999999 or the digits index outside the sprite list.
-        int sixDigitsCounter = (int)(score / 100000);
-        digit5 = (int)((score - sixDigitsCounter * 100000) / 10000);
-        digit4 = (int)((score - (sixDigitsCounter * 100000 + digit5 * 10000)) / 1000);
-        digit3 = (int)((score - (sixDigitsCounter * 100000 + digit5 * 10000+digit4*1000)) / 100);
-        digit2 = (int)((score - (sixDigitsCounter * 100000 + digit5 * 10000+digit4*1000+digit3*100)) / 10);
-        digit1 = (int)((score - (sixDigitsCounter * 100000 + digit5 * 10000 + digit4*1000 + digit3*100 + digit2*10) ));
+        int sixDigitsCounter = score / 100000;
+        digit5 = (score - sixDigitsCounter * 100000) / 10000;
+        digit4 = (score - (sixDigitsCounter * 100000 + digit5 * 10000)) / 1000;
+        digit3 = (score - (sixDigitsCounter * 100000 + digit5 * 10000+digit4*1000)) / 100;
+        digit2 = (score - (sixDigitsCounter * 100000 + digit5 * 10000+digit4*1000+digit3*100)) / 10;
+        digit1 = (score - (sixDigitsCounter * 100000 + digit5 * 10000 + digit4*1000 + digit3*100 + digit2*10) );
         
 
         if (sixDigitsCounter == 0)
@@ -135,7 +135,7 @@ public class CostumeCounterPrice : MonoBehaviour
 
         // Hidden digits still get a sprite; this needs digits to hold at least ten sprites indexed
         // by value.
-        costumeDigit6.sprite = digits[(int)sixDigitsCounter];
+        costumeDigit6.sprite = digits[sixDigitsCounter];
         costumeDigit5.sprite = digits[digit5];
         costumeDigit4.sprite = digits[digit4];
         costumeDigit3.sprite = digits[digit3];

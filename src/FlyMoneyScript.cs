@@ -84,27 +84,26 @@ public class FlyMoneyScript : MonoBehaviour
     /// </summary>
     public void setMoney(int amount, bool hide_shadowed)
     {
-        float a = (float)amount;
         money = amount;
         if (GlobalGameSettings.SharedInstance.currentGameSeason == "france" &&
             GlobalGameSettings.SharedInstance.checkTrophyInSlots(12))
-            money += Mathf.RoundToInt(a * GlobalGameSettings.SharedInstance.goldBarCoef);
+            money += Mathf.RoundToInt(amount * GlobalGameSettings.SharedInstance.goldBarCoef);
         if (GlobalGameSettings.SharedInstance.currentGameSeason == "russia" &&
             GlobalGameSettings.SharedInstance.checkTrophyInSlots(11))
-            money += Mathf.RoundToInt(a * GlobalGameSettings.SharedInstance.moneyBagCoef);
+            money += Mathf.RoundToInt(amount * GlobalGameSettings.SharedInstance.moneyBagCoef);
         if (GlobalGameSettings.SharedInstance.currentGameSeason == "japan")
         {
             if (GlobalGameSettings.SharedInstance.checkTrophyInSlots(4))
-                money += Mathf.RoundToInt(a * 0.2f);
+                money += Mathf.RoundToInt(amount * 0.2f);
             // Trophy 10 and the ninja skin pay only when the coin was taken while hidden.
             if (GlobalGameSettings.SharedInstance.checkTrophyInSlots(10) && hide_shadowed)
-                money += Mathf.RoundToInt(a * 2.0f);
+                money += Mathf.RoundToInt(amount * 2.0f);
             if (GlobalGameSettings.SharedInstance.skin15Ninja && hide_shadowed)
-                money += Mathf.RoundToInt(a * 3.0f);
+                money += Mathf.RoundToInt(amount * 3.0f);
         }
             
         if (GlobalGameSettings.SharedInstance.skin9LupenMoreMoney)
-            money += Mathf.RoundToInt(a * GlobalGameSettings.SharedInstance.moreMoneyCoef);
+            money += Mathf.RoundToInt(amount * GlobalGameSettings.SharedInstance.moreMoneyCoef);
         
     }
 

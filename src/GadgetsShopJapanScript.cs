@@ -380,7 +380,7 @@ public class GadgetsShopJapanScript : MonoBehaviour {
 
 		// A zero direction makes this a point query: it returns the collider under the pointer,
 		// filtered by mask, which defaults to every layer.
-		hit = Physics2D.Raycast((Vector2)inputPos, new Vector2(0f, 0f), 1.5f, mask);
+		hit = Physics2D.Raycast(inputPos, new Vector2(0f, 0f), 1.5f, mask);
 
 		// Only the frame the button goes down counts, so holding the pointer over a button never
 		// buys or toggles twice.

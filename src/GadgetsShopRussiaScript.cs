@@ -353,7 +353,7 @@ public class GadgetsShopRussiaScript : MonoBehaviour
 
 		// A zero-direction ray tests only the point under the cursor, so the collider found is
 		// whichever one is at that spot on the mask layers.
-		hit = Physics2D.Raycast((Vector2)inputPos, new Vector2(0,0), 1.5f, mask);
+		hit = Physics2D.Raycast(inputPos, new Vector2(0,0), 1.5f, mask);
 		if (HasInput () && hit.collider != null)
 		{
 

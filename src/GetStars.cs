@@ -35,7 +35,7 @@ public class GetStars : MonoBehaviour
 		{
 			// levelNumber is 1-based, so level 5 reads index 4. Stars are filled in only where the
 			// levels entry is at least 1.
-			if ((float)GlobalGameSettings.SharedInstance.levels[this.levelNumber - 1] >= 1f)
+			if (GlobalGameSettings.SharedInstance.levels[this.levelNumber - 1] >= 1)
 			{
 				if (GlobalGameSettings.SharedInstance.levelsStars[this.levelNumber - 1] > 0)
 				{

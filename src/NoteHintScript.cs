@@ -93,8 +93,7 @@ public class NoteHintScript : MonoBehaviour {
 		bob.autoRemoveScreens ();
 		// This flag keeps the offer from showing again.
 		bob.noteHintActive = true;
-		noteHint = Instantiate (noteHintPrefab, notePos, Quaternion.identity)
-												as GameObject;
+		noteHint = Instantiate (noteHintPrefab, notePos, Quaternion.identity);
 		noteHint.transform.SetParent (null);
 		noteHint.name = "NoteHint";
 		noteHint.GetComponentInChildren<TextMesh>().text = codeText;

@@ -749,8 +749,7 @@ public class ScientistScript : MonoBehaviour
         }
         sensor.ClearEnemyWalk();
         if(GlobalGameSettings.SharedInstance.skin14DragonMummyOut) {
-            Vector3 pos1 = new Vector3(this.transform.position.x, this.transform.position.y + 0.7f, 0);
-            GameObject flyMoney = GameObject.Instantiate(Resources.Load("FlyMoney"), pos1, this.transform.rotation) as GameObject;
+            GameObject flyMoney = GameObject.Instantiate(Resources.Load("FlyMoney"), new Vector3(this.transform.position.x, this.transform.position.y + 0.7f, 0), this.transform.rotation) as GameObject;
             flyMoney.GetComponent<FlyMoneyScript>().setMoney(GlobalGameSettings.SharedInstance.moneyInStashes_onLevel, false);
         }
     }
