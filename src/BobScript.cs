@@ -978,10 +978,10 @@ public class BobScript : MonoBehaviour
                 removeObjectNearBob();
                 // Bob is no longer reported to the detective through this sensor after leaving by
                 // the stairs. The sensor may be missing, hence the null check.
-                GameObject es = GameObject.Find(current_sensor);
-                if (es != null)
+                GameObject sensorObject = GameObject.Find(current_sensor);
+                if (sensorObject != null)
                 {
-                    es.GetComponent<EnemiesSensorScript>().bobHereForDetective = false;
+                    sensorObject.GetComponent<EnemiesSensorScript>().bobHereForDetective = false;
                 }
             }
             // An elevator can only be entered when nobody is in it. setBusy("bob") claims it
@@ -1733,8 +1733,8 @@ public class BobScript : MonoBehaviour
             // from busy and nothing else happens. Any other enemy type is kicked.
             if (enemyName == "Guard") //shockGun on Guards
             {
-                int ssn = getShockerSlotNumber();
-                if (ssn >= 0)
+                int shockerSlot = getShockerSlotNumber();
+                if (shockerSlot >= 0)
                 {
                     playerAnim.timeScale = 1f;
                     currentAction = "bobShock";
@@ -1747,12 +1747,12 @@ public class BobScript : MonoBehaviour
 
                     // The stun gun type is remembered per slot, and per slot again while
                     // recording. That lets restoreUsedGadgets and the rewind restore put it back.
-                    usedGadgetSlot[ssn] = 4;
+                    usedGadgetSlot[shockerSlot] = 4;
                     if (recOn)
                     {
-                        usedGadgetSlotRecon[ssn] = 4;
+                        usedGadgetSlotRecon[shockerSlot] = 4;
                     }
-                    GlobalGameSettings.SharedInstance.gadgetSlots[ssn] = 0;
+                    GlobalGameSettings.SharedInstance.gadgetSlots[shockerSlot] = 0;
                     GameObject.Find("GadgetSlots").GetComponent<IngameGadgetTopScript>().refreshGadgetsSlots();
                     GameObject.Find("GadgetSlots").GetComponent<IngameGadgetTopScript>().hideTips(4);
                     bobFinish = false;
@@ -2279,7 +2279,7 @@ public class BobScript : MonoBehaviour
                 // skin18 adds a second coin of loot × stalkerBonus, drawn 0.2 to the right.
                 if (GlobalGameSettings.SharedInstance.skin18Stalker)
                 {
-                    GameObject padlock2 = Instantiate(Resources.Load("FlyMoney"), new Vector3(transform.position.x + 0.2f, transform.position.y + 0.7f, 0f), transform.rotation) as GameObject;
+                    GameObject secondMoney = Instantiate(Resources.Load("FlyMoney"), new Vector3(transform.position.x + 0.2f, transform.position.y + 0.7f, 0f), transform.rotation) as GameObject;
                     moneyToGive = 0;
                     if (GlobalGameSettings.SharedInstance.currentGameSeason == "france")
                     {
@@ -2294,23 +2294,23 @@ public class BobScript : MonoBehaviour
                         moneyToGive = Mathf.RoundToInt(GlobalGameSettings.SharedInstance.levelsLoot_japan[GlobalGameSettings.SharedInstance.currentLevelNumber - 1] * GlobalGameSettings.SharedInstance.stalkerBonus);
                     }
                     Debug.Log("Percent again " + moneyToGive);
-                    padlock2.GetComponent<FlyMoneyScript>().setMoney(moneyToGive, false);
+                    secondMoney.GetComponent<FlyMoneyScript>().setMoney(moneyToGive, false);
 
                 }
             }
             else
             {
                 //draw gold cup for complete level
-                string trohyPrefubName = "FlyTrophy";
+                string trophyPrefabName = "FlyTrophy";
                 if (GlobalGameSettings.SharedInstance.currentGameSeason == "russia")
                 {
-                    trohyPrefubName = "FlyTrophyRussia";
+                    trophyPrefabName = "FlyTrophyRussia";
                 }
                 if (GlobalGameSettings.SharedInstance.currentGameSeason == "japan")
                 {
-                    trohyPrefubName = "FlyTrophyJapan";
+                    trophyPrefabName = "FlyTrophyJapan";
                 }
-                padlock = Instantiate(Resources.Load(trohyPrefubName), new Vector3(transform.position.x, transform.position.y + 0.5f, 0f), transform.rotation) as GameObject;
+                padlock = Instantiate(Resources.Load(trophyPrefabName), new Vector3(transform.position.x, transform.position.y + 0.5f, 0f), transform.rotation) as GameObject;
                 // Renamed so the rewind restore can find and destroy it as "FlyTrophy" whatever
                 // the season prefab.
                 padlock.name = "FlyTrophy";
@@ -3135,11 +3135,11 @@ public class BobScript : MonoBehaviour
         }
     }
     /// <summary>
-    /// If the last entry is a stair whose name ends in the same character as str2, that entry is
+    /// If the last entry is a stair whose name ends in the same character as newName, that entry is
     /// removed and false is returned. Otherwise the log is left as it is and true is returned.
     /// During rewind it always returns true.
     /// </summary>
-    bool CheckSameStair(string str2)
+    bool CheckSameStair(string newName)
     {
         if (rewind)
         {
@@ -3151,8 +3151,8 @@ public class BobScript : MonoBehaviour
             {
                 if (thisEventTags[thisEventTags.Count - 1] == "Stairs")
                 {
-                    string str1 = thisEvent[thisEvent.Count - 1].name;
-                    if (str1.Substring(str1.Length - 1) == str2.Substring(str2.Length - 1))
+                    string lastName = thisEvent[thisEvent.Count - 1].name;
+                    if (lastName.Substring(lastName.Length - 1) == newName.Substring(newName.Length - 1))
                     {
                         thisEvent.RemoveAt(thisEvent.Count - 1);
                         thisEventTags.RemoveAt(thisEventTags.Count - 1);
@@ -3172,7 +3172,7 @@ public class BobScript : MonoBehaviour
     /// <summary>
     /// Same rule as CheckSameStair, for elevator entries.
     /// </summary>
-    bool CheckSameElevator(string str2)
+    bool CheckSameElevator(string newName)
     {
         if (rewind)
         {
@@ -3184,8 +3184,8 @@ public class BobScript : MonoBehaviour
             {
                 if (thisEventTags[thisEventTags.Count - 1] == "Elevators")
                 {
-                    string str1 = thisEvent[thisEvent.Count - 1].name;
-                    if (str1.Substring(str1.Length - 1) == str2.Substring(str2.Length - 1))
+                    string lastName = thisEvent[thisEvent.Count - 1].name;
+                    if (lastName.Substring(lastName.Length - 1) == newName.Substring(newName.Length - 1))
                     {
                         thisEvent.RemoveAt(thisEvent.Count - 1);
                         thisEventTags.RemoveAt(thisEventTags.Count - 1);

@@ -372,16 +372,17 @@ public class ComputerScript : MonoBehaviour {
         monitor_picture.sprite = monitorPictures[tempPictureIndexs[currentElement - 1]];
         if (tempPictureIndexs[currentElement - 1] == 3)
         {
-            // Example: 4578 gives t 4, h 5, dd 7, s 8, each used as an index into spriteNumbers.
+            // Example: 4578 gives thousands 4, hundreds 5, tens 7, units 8, each used as an index
+            // into spriteNumbers.
             int n = int.Parse(codeText);
-            int t = n / 1000;
-            int h = (n - t * 1000) / 100;
-            int dd = (n - (t * 1000 + h * 100)) / 10;
-            int s = n - (t * 1000 + h * 100 + dd * 10);
-            code1.sprite = spriteNumbers[t];
-            code2.sprite = spriteNumbers[h];
-            code3.sprite = spriteNumbers[dd];
-            code4.sprite = spriteNumbers[s];
+            int thousands = n / 1000;
+            int hundreds = (n - thousands * 1000) / 100;
+            int tens = (n - (thousands * 1000 + hundreds * 100)) / 10;
+            int units = n - (thousands * 1000 + hundreds * 100 + tens * 10);
+            code1.sprite = spriteNumbers[thousands];
+            code2.sprite = spriteNumbers[hundreds];
+            code3.sprite = spriteNumbers[tens];
+            code4.sprite = spriteNumbers[units];
         }
         else
         {

@@ -22,7 +22,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
     /// Counts unlocked bonus costumes (0 to 2); the popup art indices shift right by this count
     /// because unlocked bonus sprites sit before the milestone ones.
     /// </summary>
-    private int dop_number;
+    private int openBonusCount;
 
     // Use this for initialization
     void Start()
@@ -56,7 +56,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
               costumes[x] = costumesNoBonusFrance[x - 11];
         }
         else
-            dop_number++;
+            openBonusCount++;
 
         if (GlobalGameSettings.SharedInstance.bonusCostumes[1] == 0)
         {
@@ -72,7 +72,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
                 costumes[x] = costumesNoBonusRussia[x - y];
         }
         else
-            dop_number++;
+            openBonusCount++;
 
         // Runs after the swaps above, so a locked bonus slot shows its placeholder art on the
         // character too.
@@ -120,7 +120,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[17] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
                 // With no bonus open this is slot 15; each open bonus moves it one to the right.
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[15+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[15+openBonusCount];
             }
         }
         
@@ -132,7 +132,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
 
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[18] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[16+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[16+openBonusCount];
             }
         }
         
@@ -144,7 +144,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
 
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[19] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[17+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[17+openBonusCount];
             }
         }
         
@@ -156,7 +156,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
 
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[20] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[18+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[18+openBonusCount];
             }
         }
         
@@ -168,7 +168,7 @@ public class CostumeManagerScriptJapan : MonoBehaviour
 
             GlobalGameSettings.SharedInstance.bonusCostumes[2] = 2;
             GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-            GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[19+dop_number];
+            GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[19+openBonusCount];
         }
 
         GlobalGameSettings.SharedInstance.SortCostumes();

@@ -16,7 +16,7 @@ public class CostumeManagerScriptRussia : MonoBehaviour
     private bool checkForNewCostumes;
     private Sprite noneSprite;
 
-    private int dop_number;
+    private int openBonusCount;
 
     // Use this for initialization
     void Start()
@@ -48,7 +48,7 @@ public class CostumeManagerScriptRussia : MonoBehaviour
                 costumes[x] = costumesNoBonusFrance[x];
         }
         else
-            dop_number = 1;
+            openBonusCount = 1;
 
         // getCostumeNumber must be below 17 or this index fails.
         GetComponent<SpriteRenderer>().sprite = costumes[GlobalGameSettings.SharedInstance.getCostumeNumber()];
@@ -93,7 +93,7 @@ public class CostumeManagerScriptRussia : MonoBehaviour
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[12] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
                 // Slot 11 when the shift is 0, slot 12 when it is 1.
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[11+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[11+openBonusCount];
             }
         }
 
@@ -106,7 +106,7 @@ public class CostumeManagerScriptRussia : MonoBehaviour
 
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[13] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[12+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[12+openBonusCount];
             }
         }
 
@@ -119,7 +119,7 @@ public class CostumeManagerScriptRussia : MonoBehaviour
 
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[14] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[13+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[13+openBonusCount];
             }
         }
 
@@ -132,7 +132,7 @@ public class CostumeManagerScriptRussia : MonoBehaviour
 
                 GlobalGameSettings.SharedInstance.franceFirstCostumes[15] = 1;
                 GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[14+dop_number];
+                GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[14+openBonusCount];
             }
         }
 
@@ -143,7 +143,7 @@ public class CostumeManagerScriptRussia : MonoBehaviour
 
             GlobalGameSettings.SharedInstance.bonusCostumes[1] = 2;
             GameObject.Find("newCostumeWindow").transform.position = new Vector3(0, 0f, 0f);
-            GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[15+dop_number];
+            GameObject.Find("newCostumeItem").GetComponent<SpriteRenderer>().sprite = costumes[15+openBonusCount];
         }
 
         GlobalGameSettings.SharedInstance.SortCostumes();

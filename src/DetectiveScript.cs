@@ -843,7 +843,7 @@ public class DetectiveScript : MonoBehaviour
 
     }
 
-    bool CheckSameStair(string str2)
+    bool CheckSameStair(string newName)
     {
         if (checkPoints.Count == 0)
         {
@@ -853,11 +853,11 @@ public class DetectiveScript : MonoBehaviour
         }
         else
         {
-            string str1 = checkPoints[checkPoints.Count - 1];
+            string lastName = checkPoints[checkPoints.Count - 1];
             // Two checkpoints count as the same stair or lift when their names end in the same
             // character, e.g. "stair1" and "lift1". Only the last character is compared, so this
             // assumes at most ten distinct endings, and an empty name would make Substring throw.
-            if (str1.Substring(str1.Length - 1) == str2.Substring(str2.Length - 1))
+            if (lastName.Substring(lastName.Length - 1) == newName.Substring(newName.Length - 1))
             {
                 // A repeated stair cancels both entries: the previous checkpoint is removed and
                 // the new one is not added, so going in and straight back out of a pair leaves no

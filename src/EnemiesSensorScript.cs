@@ -145,21 +145,21 @@ public class EnemiesSensorScript : MonoBehaviour
 	{
 		// 100 means no guard qualified; checkGuardPosition values of -1 or less are skipped. With
 		// no match, the name sent is empty and the distance is 100.
-		float min = 100f, m = 0;
-		string nm = "";
-		GameObject g;
+		float min = 100f, distance = 0;
+		string nearestName = "";
+		GameObject enemy;
 		for(int i = 0; i < enemies_names.Count; i++){
 			// GameObject.Find returns null for a renamed or destroyed guard, so a stale name in
 			// the list throws here.
-			g = GameObject.Find(enemies_names[i]);
-			m = bob.GetComponent<BobScript>().checkGuardPosition(g.transform.position);
-			if(m > -1 && m < min){
-				min = m;
-				nm = g.name;
+			enemy = GameObject.Find(enemies_names[i]);
+			distance = bob.GetComponent<BobScript>().checkGuardPosition(enemy.transform.position);
+			if(distance > -1 && distance < min){
+				min = distance;
+				nearestName = enemy.name;
 			}
 		}
 		bob.GetComponent<BobScript>().setEnemyDistance(min);
-		bob.GetComponent<BobScript>().shock_enemy_name = nm;
+		bob.GetComponent<BobScript>().shock_enemy_name = nearestName;
 	}
 	public void ClearEnemy()
 	{
@@ -171,15 +171,15 @@ public class EnemiesSensorScript : MonoBehaviour
 	}
 
 	public void RemoveEnemyFromList(string ename){
-		int var = -1;
+		int index = -1;
 		// Only the last matching entry is removed, so duplicates leave one copy per call.
 		for(int i = 0; i < enemies_names.Count; i++){
 			if(ename == enemies_names[i]){
-				var = i;
+				index = i;
 			}
 		}
-		if(var >= 0){
-			enemies_names.RemoveAt(var);
+		if(index >= 0){
+			enemies_names.RemoveAt(index);
 		}
 	}
 

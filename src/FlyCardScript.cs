@@ -12,7 +12,7 @@ public class FlyCardScript : MonoBehaviour
 	float deltaX = 0.2f, deltaY = 0.2f;
 	string status = "up";
 	Vector3 endPoint;
-	float rastX,rastY;
+	float distanceX,distanceY;
 	// Use this for initialization
 	void Start () 
 	{
@@ -34,12 +34,12 @@ public class FlyCardScript : MonoBehaviour
 			{
 				deltaColor = 1;
 				status = "delay";
-				rastX = Mathf.Abs(endPoint.x - this.transform.position.x);
-				rastY = Mathf.Abs(endPoint.y - this.transform.position.y);
+				distanceX = Mathf.Abs(endPoint.x - this.transform.position.x);
+				distanceY = Mathf.Abs(endPoint.y - this.transform.position.y);
 				// Each step covers 2.5% of the remaining gap, so the flight takes about 40 fixed
 				// steps.
-				deltaX = rastX * 0.025f;
-				deltaY = rastY * 0.025f;
+				deltaX = distanceX * 0.025f;
+				deltaY = distanceY * 0.025f;
 				if(endPoint.x < this.transform.position.x)
 				{
 					deltaX *= -1;

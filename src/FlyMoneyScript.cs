@@ -13,7 +13,7 @@ public class FlyMoneyScript : MonoBehaviour
 	private Vector3 endPoint;
 	private float deltaX = 0.2f;
 	private float deltaY = 0.2f;
-	private float rastX, rastY;
+	private float distanceX, distanceY;
 	private string status = "up";
 	private int money;
 	private MoneyCounterScript moneyText;
@@ -40,11 +40,11 @@ public class FlyMoneyScript : MonoBehaviour
 
 				// Step is 1/40 of the distance per axis, so the flight covers roughly the whole
 				// gap in 40 ticks.
-				rastX = Mathf.Abs (endPoint.x - transform.position.x);
-				rastY = Mathf.Abs (endPoint.y - transform.position.y);
+				distanceX = Mathf.Abs (endPoint.x - transform.position.x);
+				distanceY = Mathf.Abs (endPoint.y - transform.position.y);
 
-				deltaX = rastX * 0.025f;
-				deltaY = rastY * 0.025f;
+				deltaX = distanceX * 0.025f;
+				deltaY = distanceY * 0.025f;
 
 				if (endPoint.x < transform.position.x) {
 					deltaX *= -1;
@@ -113,13 +113,13 @@ public class FlyMoneyScript : MonoBehaviour
 	/// </summary>
 	string ConvertMoneyToString ()
 	{
-        int a = GlobalGameSettings.SharedInstance.levelMoney;
+        int levelMoney = GlobalGameSettings.SharedInstance.levelMoney;
 		string res = "";
-		int thousands, hundreds, decimala, units;
-		thousands = a / 1000;
-		hundreds = (a - thousands * 1000) / 100;
-		decimala = (a - (thousands * 1000 + hundreds * 100)) / 10;
-		units = (a - (thousands * 1000 + hundreds * 100 + decimala * 10));
+		int thousands, hundreds, tens, units;
+		thousands = levelMoney / 1000;
+		hundreds = (levelMoney - thousands * 1000) / 100;
+		tens = (levelMoney - (thousands * 1000 + hundreds * 100)) / 10;
+		units = (levelMoney - (thousands * 1000 + hundreds * 100 + tens * 10));
 		// Values of 10000 and up put more than one digit in the thousands part.
 		if (thousands > 0) {
 			res += thousands;
@@ -132,8 +132,8 @@ public class FlyMoneyScript : MonoBehaviour
 		} else {
 			res += "0";
 		}
-		if (decimala > 0) {
-			res += decimala;
+		if (tens > 0) {
+			res += tens;
 		} else {
 			res += "0";
 		}

@@ -13,7 +13,7 @@ public class FlyTrophyScript : MonoBehaviour {
 	private Vector3 endPoint;
 	private float deltaX = 0.2f;
 	private float deltaY = 0.2f;
-	private float rastX, rastY;
+	private float distanceX, distanceY;
 	private string status = "up";
 	private float deltaScale = 1.0f;
 	private float scaleSpeed = 0.02f;
@@ -56,13 +56,13 @@ public class FlyTrophyScript : MonoBehaviour {
 					deltaColor = 1f;
 						status = "delay";
 						
-							rastX = Mathf.Abs (endPoint.x - transform.position.x);
-							rastY = Mathf.Abs (endPoint.y - transform.position.y);
+							distanceX = Mathf.Abs (endPoint.x - transform.position.x);
+							distanceY = Mathf.Abs (endPoint.y - transform.position.y);
 								
 					// Step size is set at this moment, so later hiRes doubling in Start is
 					// overwritten.
-					deltaX = rastX * 0.025f;
-					deltaY = rastY * 0.025f;
+					deltaX = distanceX * 0.025f;
+					deltaY = distanceY * 0.025f;
 
 							if (endPoint.x < transform.position.x) {
 								deltaX *= -1;

@@ -48,7 +48,7 @@ public class HackerKitScript : MonoBehaviour
 	int markerX;
 	int markerY;
 	int[] gridLine = new int[11];
-	int kolHodov;
+	int turnCount;
 	bool isGo;
 	bool regenerate;
 	GameObject marker;
@@ -80,7 +80,7 @@ public class HackerKitScript : MonoBehaviour
 			Destroy (GameObject.Find ("closeComputer"));
 		}
 		guiCamera = GameObject.Find ("MainCamera").GetComponent<Camera> ();
-		kolHodov = 7;
+		turnCount = 7;
 		regenerate = true;
 		// Keeps generating until neither the generator nor the solver sets regenerate, so the
 		// drawn grid is always one that passed both checks.
@@ -502,7 +502,7 @@ public class HackerKitScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Random walk: places the start, makes kolHodov turns, each ending in a block that stops the
+	/// Random walk: places the start, makes turnCount turns, each ending in a block that stops the
 	/// slide, then puts the target at the end.
 	/// </summary>
 	void generateGame ()
@@ -529,7 +529,7 @@ public class HackerKitScript : MonoBehaviour
 		
 		direction = getDirection (Random.Range(0,8));
 		
-		for (int i = 1, j = kolHodov; i <= j; i++) {
+		for (int i = 1, j = turnCount; i <= j; i++) {
 			newDirection ();
 			changeDirection ();
 		}

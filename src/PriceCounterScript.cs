@@ -120,32 +120,31 @@ public class PriceCounterScript : MonoBehaviour {
 		int d2;
 		int d3;
 		int d4;
-		int d5;
+        int d5;
         int d6;
-        int y;
 
-		// y is the hundred-thousands digit and indexes digits directly, so the score must be
+		// d6 is the hundred-thousands digit and indexes digits directly, so the score must be
 		// 0..999999 and digits must hold ten sprites in 0-9 order; a negative or larger score
 		// gives an index outside the list.
-		y = score / 100000;
-		d6 = ((score - (y * 100000)) / 10000);
-		d5 = ((score - ((y * 100000) + (d6 * 10000))) / 1000);
-		d4 = ((score - ((y * 100000) + (d6 * 10000) + (d5 * 1000))) / 100);
-		d3 = ((score - ((y * 100000) + (d6 * 10000) + (d5 * 1000) + (d4 * 100))) / 10);
-		d2 = score - ((y * 100000) + (d6 * 10000) + (d5 * 1000) + (d4 * 100) + (d3 * 10));
+		d6 = score / 100000;
+		d5 = ((score - (d6 * 100000)) / 10000);
+		d4 = ((score - ((d6 * 100000) + (d5 * 10000))) / 1000);
+		d3 = ((score - ((d6 * 100000) + (d5 * 10000) + (d4 * 1000))) / 100);
+		d2 = ((score - ((d6 * 100000) + (d5 * 10000) + (d4 * 1000) + (d3 * 100))) / 10);
+		d1 = score - ((d6 * 100000) + (d5 * 10000) + (d4 * 1000) + (d3 * 100) + (d2 * 10));
 
 
 		// Once a digit is shown, zeroSkip keeps every later digit visible, so inner zeros such as
 		// the 0 in 1050 still appear. The ones digit mdc1 is never hidden here, so a score of 0
 		// shows as "0".
-		if (y == 0) {
+		if (d6 == 0) {
 			mdc6.color = new Color (1, 1, 1, 0);
 		} else {
 			mdc6.color = new Color (1, 1, 1, 1);
 			zeroSkip = true;
 		}
 
-		if (d6 == 0 && !zeroSkip) {
+		if (d5 == 0 && !zeroSkip) {
 			mdc5.color = new Color (1, 1, 1, 0);
 		} else {
 			// Each shown digit below the top one shifts the counter right by deltaCenterX from
@@ -156,7 +155,7 @@ public class PriceCounterScript : MonoBehaviour {
 			zeroSkip = true;
 		}
 
-		if (d5 == 0 && !zeroSkip) {
+		if (d4 == 0 && !zeroSkip) {
 			mdc4.color = new Color (1, 1, 1, 0);
 		} else {
 			transform.localPosition = new Vector3 (transform.localPosition.x + deltaCenterX, transform.localPosition.y, 10);
@@ -164,7 +163,7 @@ public class PriceCounterScript : MonoBehaviour {
 			zeroSkip = true;
 		}
 
-		if (d4 == 0 && !zeroSkip) {
+		if (d3 == 0 && !zeroSkip) {
 			mdc3.color = new Color (1, 1, 1, 0);
 		} else {
 			transform.localPosition = new Vector3 (transform.localPosition.x + deltaCenterX, transform.localPosition.y, 10);
@@ -172,7 +171,7 @@ public class PriceCounterScript : MonoBehaviour {
 			zeroSkip = true;
 		}
 
-		if (d3 == 0 && !zeroSkip) {
+		if (d2 == 0 && !zeroSkip) {
 			mdc2.color = new Color (1, 1, 1, 0);
 		} else {
 			transform.localPosition = new Vector3 (transform.localPosition.x + deltaCenterX, transform.localPosition.y, 10);
@@ -180,12 +179,12 @@ public class PriceCounterScript : MonoBehaviour {
 			zeroSkip = true;
 		}
 
-		mdc6.sprite = digits [y];
-		mdc5.sprite = digits [d6];
-		mdc4.sprite = digits [d5];
-		mdc3.sprite = digits [d4];
-		mdc2.sprite = digits [d3];
-		mdc1.sprite = digits [d2];
+		mdc6.sprite = digits [d6];
+		mdc5.sprite = digits [d5];
+		mdc4.sprite = digits [d4];
+		mdc3.sprite = digits [d3];
+		mdc2.sprite = digits [d2];
+		mdc1.sprite = digits [d1];
 	}
 
 	

@@ -482,73 +482,73 @@ public class ScreensInput : MonoBehaviour
     void removeFakeStashes()
     {
         // заменяем рандомный слот на фэйковый
-        int rndn = 1;
+        int spotNumber = 1;
         // The int overload excludes the upper bound, so the last two spots are never picked here.
-        rndn = Random.Range(1, hiddenMoneyCount - 1);
+        spotNumber = Random.Range(1, hiddenMoneyCount - 1);
         // Per-level remaps steer the draw away from certain spots on these maps.
         if (Application.loadedLevelName == "Japan1")
         {
-            if (rndn == 6) rndn = 1;
-            if (rndn == 3) rndn = 2;
-            if (rndn == 8) rndn = 4;
+            if (spotNumber == 6) spotNumber = 1;
+            if (spotNumber == 3) spotNumber = 2;
+            if (spotNumber == 8) spotNumber = 4;
         }
 
         if (Application.loadedLevelName == "Japan3")
         {
-            if (rndn == 3) rndn = 1;
-            if (rndn == 6) rndn = 2;
-            if (rndn == 10) rndn = 4;
+            if (spotNumber == 3) spotNumber = 1;
+            if (spotNumber == 6) spotNumber = 2;
+            if (spotNumber == 10) spotNumber = 4;
         }
 
         if (Application.loadedLevelName == "Japan4")
         {
-            if (rndn == 3) rndn = 1;
-            if (rndn == 12) rndn = 2;
+            if (spotNumber == 3) spotNumber = 1;
+            if (spotNumber == 12) spotNumber = 2;
         }
 
         if (Application.loadedLevelName == "Japan7")
         {
-            if (rndn == 6) rndn = 1;
-            if (rndn == 2) rndn = 2;
-            if (rndn == 8) rndn = 3;
-            if (rndn == 10) rndn = 4;
+            if (spotNumber == 6) spotNumber = 1;
+            if (spotNumber == 2) spotNumber = 2;
+            if (spotNumber == 8) spotNumber = 3;
+            if (spotNumber == 10) spotNumber = 4;
         }
 
         if (Application.loadedLevelName == "Japan10")
         {
-            if (rndn == 2) rndn = 1;
-            if (rndn == 4) rndn = 3;
+            if (spotNumber == 2) spotNumber = 1;
+            if (spotNumber == 4) spotNumber = 3;
         }
 
         if (Application.loadedLevelName == "Japan11")
         {
-            if (rndn == 2) rndn = 1;
-            if (rndn == 7) rndn = 3;
-            if (rndn == 8) rndn = 4;
-            if (rndn == 16) rndn = 5;
+            if (spotNumber == 2) spotNumber = 1;
+            if (spotNumber == 7) spotNumber = 3;
+            if (spotNumber == 8) spotNumber = 4;
+            if (spotNumber == 16) spotNumber = 5;
         }
 
         if (Application.loadedLevelName == "Japan12")
         {
-            if (rndn == 4) rndn = 1;
-            if (rndn == 11) rndn = 2;
-            if (rndn == 19) rndn = 3;
-            if (rndn == 20) rndn = 5;
+            if (spotNumber == 4) spotNumber = 1;
+            if (spotNumber == 11) spotNumber = 2;
+            if (spotNumber == 19) spotNumber = 3;
+            if (spotNumber == 20) spotNumber = 5;
         }
 
         if (Application.loadedLevelName == "Japan13")
         {
-            if ((rndn == 1) || (rndn == 9))
+            if ((spotNumber == 1) || (spotNumber == 9))
             {
-                if (rndn == 1) rndn = 2;
-                if (rndn == 9) rndn = 3;
+                if (spotNumber == 1) spotNumber = 2;
+                if (spotNumber == 9) spotNumber = 3;
             }
         }
 
         // устанавливаем чек
-        GameObject.Find("hm" + rndn).tag = "Untagged";
-        GameObject.Find("hm" + rndn).name = "fake";
-        GameObject.Find("hm" + hiddenMoneyCount).name = "hm" + rndn;
+        GameObject.Find("hm" + spotNumber).tag = "Untagged";
+        GameObject.Find("hm" + spotNumber).name = "fake";
+        GameObject.Find("hm" + hiddenMoneyCount).name = "hm" + spotNumber;
         hiddenMoneyCount--;
     }
 
@@ -596,19 +596,19 @@ public class ScreensInput : MonoBehaviour
             moneyNumbers.Add(i);
         }
 
-        int inc = 0;
+        int index = 0;
         int shadowedIndex = 0;
         // Each pick is removed from the pool, so no spot gets money twice; this needs
         // hiddenWithMoney no larger than the pool.
         while (moneyVarInc > 0)
         {
-            inc = Random.Range(0, moneyNumbers.Count);
+            index = Random.Range(0, moneyNumbers.Count);
             // Fixed first picks on these levels override the random draw.
             if (moneyVarInc == hiddenWithMoney)
             {
-                if (Application.loadedLevelName == "France13") inc = 19;
-                if (Application.loadedLevelName == "Japan7") inc = 6;
-                if (Application.loadedLevelName == "Japan12") inc = 4;
+                if (Application.loadedLevelName == "France13") index = 19;
+                if (Application.loadedLevelName == "Japan7") index = 6;
+                if (Application.loadedLevelName == "Japan12") index = 4;
             }
 
             // With the ninja skin or trophy 10, shadowed spots take money first, in list order.
@@ -616,17 +616,17 @@ public class ScreensInput : MonoBehaviour
             {
                 if (shadowedIndex < moneyNumbersShadowed.Count)
                 {
-                    inc = GetRightMoneyIndex(moneyNumbersShadowed[shadowedIndex]);
+                    index = GetRightMoneyIndex(moneyNumbersShadowed[shadowedIndex]);
                     shadowedIndex++;
                 }
             }
 
 
 
-            tempMoneyNumbers.Add(moneyNumbers[inc]);
+            tempMoneyNumbers.Add(moneyNumbers[index]);
 
             iter++;
-            moneyNumbers.RemoveAt(inc);
+            moneyNumbers.RemoveAt(index);
             moneyVarInc--;
         }
 
@@ -635,10 +635,10 @@ public class ScreensInput : MonoBehaviour
             GameObject moneyGo = GameObject.Find("hm" + tempMoneyNumbers[i]);
             if (moneyGo != null)
             {
-                HiddenMoneyScript tt = moneyGo.GetComponent<HiddenMoneyScript>();
-                if (tt != null)
+                HiddenMoneyScript hiddenMoney = moneyGo.GetComponent<HiddenMoneyScript>();
+                if (hiddenMoney != null)
                 {
-                    tt.moneyAmount = totalInStashLoot;
+                    hiddenMoney.moneyAmount = totalInStashLoot;
                 }
                 // Only spots that exist in the scene add to the level total.
                 money_on_level += totalInStashLoot;
@@ -652,16 +652,16 @@ public class ScreensInput : MonoBehaviour
     /// </summary>
     int GetRightMoneyIndex(int stash_number)
     {
-        int inc = 0;
+        int index = 0;
         for (int i = 0; i < moneyNumbers.Count; i++)
         {
             if (stash_number == moneyNumbers[i])
             {
-                inc = i;
+                index = i;
                 break;
             }
         }
-        return inc;
+        return index;
     }
 
     void StartRewind()
