@@ -883,8 +883,8 @@ public class HackerKitScript : MonoBehaviour
 	
 	void setTarget(int x, int y){
 		
-		currentX = x * 0.355f + deltaX;
-		currentY = y * 0.355f + deltaY;
+		currentX = x * blockDelta + deltaX;
+		currentY = y * blockDelta + deltaY;
 		
 		// Position is given again as localPosition and then reparented; creation position only
 		// matters until then.
@@ -898,8 +898,8 @@ public class HackerKitScript : MonoBehaviour
 	
 	void setBlock(int x, int y){
 		
-		float X = x * 0.355f + deltaX;
-		float Y = y * 0.355f + deltaY;
+		float X = x * blockDelta + deltaX;
+		float Y = y * blockDelta + deltaY;
 		GameObject block = Instantiate (Resources.Load ("HackerBlock"), new Vector3(NormalDigit(X), Y, 0), transform.rotation) as GameObject;
 		block.transform.localPosition = new Vector2 (X, Y);
 		block.transform.parent = gameObject.transform;
@@ -913,8 +913,8 @@ public class HackerKitScript : MonoBehaviour
 	void setMarker (int x, int y)
 	{
 		
-		_markerPosX = x * 0.355f + deltaX;
-		_markerPosY = y * 0.355f + deltaY;
+		_markerPosX = x * blockDelta + deltaX;
+		_markerPosY = y * blockDelta + deltaY;
 		
 		
 		marker = Instantiate (Resources.Load ("HackerBlock"), new Vector3(NormalDigit(_markerPosX), _markerPosY, 0), transform.rotation) as GameObject;
