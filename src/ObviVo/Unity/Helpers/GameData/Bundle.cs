@@ -110,16 +110,16 @@ namespace ObviVo.Unity.Helpers.GameData
             // Missing prices or items leave empty lists, so Prices and Items are never null.
             if (prices != null)
             {
-                foreach(EvvanorBundlePriceData res in prices)
+                foreach(EvvanorBundlePriceData price in prices)
                 {
-                    _Prices.Add(new BundlePrice(res.currencyId, res.value));
+                    _Prices.Add(new BundlePrice(price.currencyId, price.value));
                 }
             }
             if (items != null)
             {
-                foreach (EvvanorBundleItemData itm in items)
+                foreach (EvvanorBundleItemData item in items)
                 {
-                    _Items.Add(new BundleItem(itm.id, itm.type, itm.amount));
+                    _Items.Add(new BundleItem(item.id, item.type, item.amount));
                 }
             }
             this.properties = properties;

@@ -97,22 +97,22 @@ namespace ObviVo.Unity.Helpers.Mission
             List<ContainerProgressData> containerProgressDataList = new List<ContainerProgressData>();
             foreach (ContainerProgress cp in containerProgressData)
             {
-                ContainerProgressData containerProgressData1 = new ContainerProgressData();
-                containerProgressData1.containerId = cp.ContainerId;
-                containerProgressData1.status = cp.Status.ToString();
-                containerProgressData1.lastCompleted = cp.LastCompleted;
-                containerProgressDataList.Add(containerProgressData1);
+                ContainerProgressData progressData = new ContainerProgressData();
+                progressData.containerId = cp.ContainerId;
+                progressData.status = cp.Status.ToString();
+                progressData.lastCompleted = cp.LastCompleted;
+                containerProgressDataList.Add(progressData);
             }
             String containerProgressStr = JsonHelper.getJSONFromObject(containerProgressDataList);
             List<MissionProgressData> missionProgressDataList = new List<MissionProgressData>();
             foreach (MissionProgress mp in missionProgressData)
             {
-                MissionProgressData missionProgressData1 = new MissionProgressData();
-                missionProgressData1.missionId = mp.MissionId;
-                missionProgressData1.status = mp.Status.ToString();
-                missionProgressData1.progress = mp.Progress;
-                missionProgressData1.lastCompleted = mp.LastCompleted;
-                missionProgressDataList.Add(missionProgressData1);
+                MissionProgressData progressData = new MissionProgressData();
+                progressData.missionId = mp.MissionId;
+                progressData.status = mp.Status.ToString();
+                progressData.progress = mp.Progress;
+                progressData.lastCompleted = mp.LastCompleted;
+                missionProgressDataList.Add(progressData);
             }
             String missionProgressStr = JsonHelper.getJSONFromObject(missionProgressDataList);
             Evvanor.Instance.UpdateContainerAndMissionProgress(containerProgressStr, missionProgressStr, reason, reasonDetails, location, transactionId);
@@ -133,11 +133,11 @@ namespace ObviVo.Unity.Helpers.Mission
             List<ContainerProgressData> containerProgressDataList = new List<ContainerProgressData>();
             foreach (ContainerProgress cp in containerProgressData)
             {
-                ContainerProgressData containerProgressData1 = new ContainerProgressData();
-                containerProgressData1.containerId = cp.ContainerId;
-                containerProgressData1.status = cp.Status.ToString();
-                containerProgressData1.lastCompleted = cp.LastCompleted;
-                containerProgressDataList.Add(containerProgressData1);
+                ContainerProgressData progressData = new ContainerProgressData();
+                progressData.containerId = cp.ContainerId;
+                progressData.status = cp.Status.ToString();
+                progressData.lastCompleted = cp.LastCompleted;
+                containerProgressDataList.Add(progressData);
             }
             String containerProgressStr = JsonHelper.getJSONFromObject(containerProgressDataList);
             Evvanor.Instance.UpdateContainerProgress(containerProgressStr, reason, reasonDetails, location, transactionId);
@@ -158,12 +158,12 @@ namespace ObviVo.Unity.Helpers.Mission
             List<MissionProgressData> missionProgressDataList = new List<MissionProgressData>();
             foreach (MissionProgress mp in missionProgressData)
             {
-                MissionProgressData missionProgressData1 = new MissionProgressData();
-                missionProgressData1.missionId = mp.MissionId;
-                missionProgressData1.status = mp.Status.ToString();
-                missionProgressData1.progress = mp.Progress;
-                missionProgressData1.lastCompleted = mp.LastCompleted;
-                missionProgressDataList.Add(missionProgressData1);
+                MissionProgressData progressData = new MissionProgressData();
+                progressData.missionId = mp.MissionId;
+                progressData.status = mp.Status.ToString();
+                progressData.progress = mp.Progress;
+                progressData.lastCompleted = mp.LastCompleted;
+                missionProgressDataList.Add(progressData);
             }
             String missionProgressStr = JsonHelper.getJSONFromObject(missionProgressDataList);
             Evvanor.Instance.UpdateMissionProgress(missionProgressStr, reason, reasonDetails, location, transactionId);
@@ -186,11 +186,11 @@ namespace ObviVo.Unity.Helpers.Mission
             List<ContainerProgressData> containerProgressDataList = new List<ContainerProgressData>();
             foreach (ContainerProgress cp in containerProgressData)
             {
-                ContainerProgressData containerProgressData1 = new ContainerProgressData();
-                containerProgressData1.containerId = cp.ContainerId;
-                containerProgressData1.status = cp.Status.ToString();
-                containerProgressData1.lastCompleted = cp.LastCompleted;
-                containerProgressDataList.Add(containerProgressData1);
+                ContainerProgressData progressData = new ContainerProgressData();
+                progressData.containerId = cp.ContainerId;
+                progressData.status = cp.Status.ToString();
+                progressData.lastCompleted = cp.LastCompleted;
+                containerProgressDataList.Add(progressData);
             }
             String containerProgressStr = JsonHelper.getJSONFromObject(containerProgressDataList);
             Evvanor.Instance.ClaimContainersReward(containerProgressStr, reason, reasonDetails, location, transactionId);
@@ -208,12 +208,12 @@ namespace ObviVo.Unity.Helpers.Mission
             List<MissionProgressData> missionProgressDataList = new List<MissionProgressData>();
             foreach (MissionProgress mp in missionProgressData)
             {
-                MissionProgressData missionProgressData1 = new MissionProgressData();
-                missionProgressData1.missionId = mp.MissionId;
-                missionProgressData1.status = mp.Status.ToString();
-                missionProgressData1.progress = mp.Progress;
-                missionProgressData1.lastCompleted = mp.LastCompleted;
-                missionProgressDataList.Add(missionProgressData1);
+                MissionProgressData progressData = new MissionProgressData();
+                progressData.missionId = mp.MissionId;
+                progressData.status = mp.Status.ToString();
+                progressData.progress = mp.Progress;
+                progressData.lastCompleted = mp.LastCompleted;
+                missionProgressDataList.Add(progressData);
             }
             String missionProgressStr = JsonHelper.getJSONFromObject(missionProgressDataList);
             Evvanor.Instance.ClaimMissionsReward(missionProgressStr, reason, reasonDetails, location, transactionId);
